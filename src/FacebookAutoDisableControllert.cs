@@ -1,0 +1,36 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class FacebookAutoDisableControllert : MonoBehaviour 
+{
+    public GameObject[] elements;
+
+    /// <summary>
+    /// Handlers subscribe to static events and are never removed, so destroyed objects stay
+    /// subscribed.
+    /// </summary>
+    void Awake ()
+    {
+        FacebookManager.dialogCompletedWithUrlEvent += HideFacebook;
+        FacebookManager.shareDialogSucceededEvent += HideFacebook;
+    }
+    
+    /// <summary>
+    /// The two overloads cover the two event signatures and hide the same elements.
+    /// </summary>
+    void HideFacebook(string obj)
+    {
+        foreach(GameObject go in elements)
+        {
+            go.SetActive(false);
+        }
+    }
+
+    void HideFacebook(Dictionary<string, object> obj)
+    {
+        foreach(GameObject go in elements)
+        {
+            go.SetActive(false);
+        }
+    }
+}

@@ -1,0 +1,49 @@
+using UnityEngine;
+
+public class PauseMonitor : MonoBehaviour {
+	public GameObject monitorMesh;
+	public Animator animator;
+	bool isShown;
+
+
+	void Awake () {
+		GameController.Instance.gameStateChangedHandler += GameStateChangedHandler;
+		
+		monitorMesh.SetActive(false);
+		isShown = false;
+	}
+
+	/// <summary>
+	/// Death and End hide the mesh at once without the reverse animation.
+	/// </summary>
+	void GameStateChangedHandler (GameController.GameState oldState, GameController.GameState newState) {
+		
+		if(newState == GameController.GameState.Paused)
+		{
+			ShowMonitor();	
+		}
+		else if(newState == GameController.GameState.DeathAnimation || newState == GameController.GameState.End)
+		{
+			monitorMesh.gameObject.SetActive(false);
+			isShown = false;
+		}
+		else if(isShown == true)
+		{
+			HideMonitor();
+		}
+	}
+	private void ShowMonitor() {
+		monitorMesh.gameObject.SetActive(true);
+		animator.Play("pause_menu", 0);
+		isShown = true;
+	}
+	
+	/// <summary>
+	/// isShown stays true, so every later state change that is not Paused, DeathAnimation or End
+	/// plays the reverse animation again.
+	/// </summary>
+	private void HideMonitor() {
+		animator.Play("pause_menu_reverse", 0);
+		isShown = true;
+	}
+}

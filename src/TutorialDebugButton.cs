@@ -1,0 +1,40 @@
+using UnityEngine;
+
+public class TutorialDebugButton : MonoBehaviour
+{
+    public UILabel text;
+
+    void Awake()
+    {
+        // None and ForceDisable both count as off, so the label offers to turn the tutorial on.
+        if(TutorialController.Instance.testTutorial == TutorialController.TestTutorialState.None || 
+        TutorialController.Instance.testTutorial == TutorialController.TestTutorialState.ForceDisable)
+        {
+            text.text = "Tutorial ON";
+        }
+        else
+        {
+            text.text = "Tutorial OFF";
+        }
+    }
+
+    void OnPress(bool isDown)
+    {
+        if(isDown)
+        {
+            // Toggles between ForceEnable and ForceDisable only; None is never set again after the
+            // first press.
+            if(TutorialController.Instance.testTutorial == TutorialController.TestTutorialState.None || 
+                TutorialController.Instance.testTutorial == TutorialController.TestTutorialState.ForceDisable)
+            {
+                text.text = "Tutorial OFF";
+                TutorialController.Instance.testTutorial = TutorialController.TestTutorialState.ForceEnable;
+            }
+            else
+            {
+                text.text = "Tutorial ON";
+                TutorialController.Instance.testTutorial = TutorialController.TestTutorialState.ForceDisable;
+            }
+        }
+    }
+}
