@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
+using System.Collections;
 using System.Text;
 
 /// <summary>
@@ -170,7 +171,7 @@ public class ContinueGamePanelController : MonoBehaviour {
 			ShowMonitor();
 		}
 		
-		if(oldState == GameController.GameState.End && newState == GameController.GameState.DeathAnimation)
+		if(oldState == GameController.GameState.End && newState == GameController.GameState.MainMenu)
 		{
 			HideMonitor();
 		}		

@@ -99,13 +99,13 @@ public class Dragon : MonoBehaviour
 
     protected virtual void OnGameStateChanged(GameController.GameState oldState, GameController.GameState newState)
     {
-        if (oldState == GameController.GameState.End && newState == GameController.GameState.Menu)
+        if (oldState == GameController.GameState.End && newState == GameController.GameState.MainMenu)
         {
             animator.Play("robi_menu_restart");
             canBeKilled = true;
         }
 
-        if (newState == GameController.GameState.Menu)
+        if (newState == GameController.GameState.MainMenu)
         {
             DeactivateShield();
             animator.Play("robi_menu");
@@ -124,7 +124,7 @@ public class Dragon : MonoBehaviour
 
         // The free shield and full energy are granted only on the Menu to Playing start, for a
         // nonzero dragonType that matches the singleton's.
-        if (dragonType > 0 && instance.DragonType == dragonType && newState == GameController.GameState.Playing && gameObject.activeSelf && oldState == GameController.GameState.Menu)
+        if (dragonType > 0 && instance.DragonType == dragonType && newState == GameController.GameState.Playing && gameObject.activeSelf && oldState == GameController.GameState.MainMenu)
         {
             GameVariables.Instance.currentEnergy = ConfigValues.Instance.maximumEnergy;
             GameController.Instance.energyChangedHandler.Invoke();

@@ -151,7 +151,7 @@ public class DragonMover : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Coming from End, the dragon is first placed at the center point's height. GameOver drops the
+	/// Coming from End, the dragon is first placed at the center point's height. End drops the
 	/// target so Update stops chasing.
 	/// </summary>
 	public void OnGameStateChanged(GameController.GameState oldState, GameController.GameState newState) {
@@ -170,7 +170,7 @@ public class DragonMover : MonoBehaviour {
 			chaseFood = true;
 			transitioning = true;
 			falling = false;
-		} else if(newState == GameController.GameState.GameOver) {
+		} else if(newState == GameController.GameState.End) {
 			DebugIf.Log("Target food kinullázva: " + targetFood);
 			targetFood = null;
 			chaseFood = false;

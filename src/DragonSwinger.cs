@@ -40,7 +40,7 @@ public class DragonSwinger : MonoBehaviour {
 	}
 
 	private void OnGameStateChanged(GameController.GameState oldState, GameController.GameState newState) {
-		if(newState == GameController.GameState.GameOver) {
+		if(newState == GameController.GameState.End) {
 			//Moves the marker for the swinging in the parent dragon, because the hand animation moved hit too
 			transform.position = new Vector3(transform.parent.position.x, transform.parent.position.y, transform.position.z);
 		}

@@ -36,9 +36,9 @@ public class EnemyRobotSpawner : MonoBehaviour
 
 	void OnGameStateChanged(GameController.GameState oldState, GameController.GameState newState)
 	{
-		// Only a fresh run from None schedules the first wave; restarting from End keeps the
-		// previous schedule.
-		if (oldState == GameController.GameState.None && newState == GameController.GameState.Playing) {
+		// Only a run started from the main menu schedules the first wave; a revive from End keeps
+		// the previous schedule.
+		if (oldState == GameController.GameState.MainMenu && newState == GameController.GameState.Playing) {
 			Recalculate(0);
 		}
 	}

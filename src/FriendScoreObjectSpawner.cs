@@ -26,7 +26,7 @@ public class FriendScoreObjectSpawner : MonoBehaviour
 	}
 
 	void OnGameStateChanged(GameController.GameState oldState, GameController.GameState newState) {
-		if (newState == GameController.GameState.None) {
+		if (newState == GameController.GameState.MainMenu) {
 			ClearAllSpawnedMonitor();
 		}
 	}

@@ -84,21 +84,21 @@ public class GameCamera : MonoBehaviour
 	}
 
 	void OnGameStateChanged(GameController.GameState oldState, GameController.GameState newState) {
-		if (newState == GameController.GameState.None) {
+		if (newState == GameController.GameState.MainMenu) {
 			moving = false;
 		}
 		if (newState == GameController.GameState.End) {
 			Shake(0.7f, 0.3f, 1f);
             soundPlayer.StopLoopingSounds("ingame_music");
         }
-		if (oldState == GameController.GameState.None && newState == GameController.GameState.Playing) {
+		if (oldState == GameController.GameState.MainMenu && newState == GameController.GameState.Playing) {
 			soundPlayer.PlaySounds("start");
 		}
 		if (oldState == GameController.GameState.End && newState == GameController.GameState.Playing) {
             soundPlayer.PlayLoopingSounds("ingame_music");
         }
-		// Leaving End for either Playing or None restarts the music stopped on End.
-		if (oldState == GameController.GameState.End && newState == GameController.GameState.None)
+		// Leaving End for either Playing or MainMenu restarts the music stopped on End.
+		if (oldState == GameController.GameState.End && newState == GameController.GameState.MainMenu)
 		{
 			soundPlayer.PlayLoopingSounds("ingame_music");
 		}

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using P31Extensions;
-using Plugins;
+using static Plugins;
 
 public class GameController : MonoBehaviour
 {
@@ -45,7 +45,7 @@ public class GameController : MonoBehaviour
     private FoodManager foodManager;
     private FriendScoreObjectSpawner friendScoreObjectSpawner;
     private GameCamera gameCamera;
-    private MainCameraAspectController aspectSlotController;
+    private CameraAspectController aspectSlotController;
     private GameVariables gameVariables;
     private ConfigValues configValues;
     private TintManager tintManager;
@@ -249,7 +249,7 @@ public class GameController : MonoBehaviour
             this.enabled = false;
         }
 
-        this.aspectSlotController = this.GetComponentInChildren<MainCameraAspectController>();
+        this.aspectSlotController = this.GetComponentInChildren<CameraAspectController>();
         if (this.aspectSlotController == null)
         {
             DebugIf.LogError("Nincs AspectSlotController");
@@ -1034,7 +1034,7 @@ public class GameController : MonoBehaviour
     public void ContinueGameBegin()
     {
         ObstacleSpawner.Instance.DisabledAllObstaclesExceptLast();
-        this.dragon.ActivateGhostMode();
+        this.dragon.ActivateGhostMode(1.5f);
         this.dragon.audioPlayerController.PlaySounds("reborn");
         this.ChangeState(GameState.Playing);
     }

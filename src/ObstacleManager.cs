@@ -40,8 +40,8 @@ public class ObstacleManager : MonoBehaviour
 
     private void OnGameStateChanged(GameController.GameState oldState, GameController.GameState newState)
     {
-        // Numbering restarts when play resumes after damage.
-        if (oldState == GameController.GameState.GotDamage && newState == GameController.GameState.Playing)
+        // Numbering restarts when a run starts from the main menu.
+        if (oldState == GameController.GameState.MainMenu && newState == GameController.GameState.Playing)
         {
             currentObstacle = 0;
         }

@@ -30,12 +30,12 @@ public class PauseGameMenuController : MonoBehaviour {
 	/// any pending ShowAfter stopped.
 	/// </summary>
 	void GameStateChangedHandler (GameController.GameState oldState, GameController.GameState newState) {
-		if(newState == GameController.GameState.End || newState == GameController.GameState.DeathAnimation)
+		if(newState == GameController.GameState.End || newState == GameController.GameState.MainMenu)
 		{
 		   pauseButton.gameObject.SetActive(false);
 		}
-		// After a continue the button stays hidden for 2 seconds rather than showing at once.
-		if(oldState == GameController.GameState.DeathAnimation && newState == GameController.GameState.Playing)
+		// After a start from the main menu the button stays hidden for 2 seconds rather than showing at once.
+		if(oldState == GameController.GameState.MainMenu && newState == GameController.GameState.Playing)
 		{
 			StartCoroutine(ShowAfter(2));
 		}

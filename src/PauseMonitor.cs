@@ -22,7 +22,7 @@ public class PauseMonitor : MonoBehaviour {
 		{
 			ShowMonitor();	
 		}
-		else if(newState == GameController.GameState.DeathAnimation || newState == GameController.GameState.End)
+		else if(newState == GameController.GameState.MainMenu || newState == GameController.GameState.End)
 		{
 			monitorMesh.gameObject.SetActive(false);
 			isShown = false;
@@ -39,7 +39,7 @@ public class PauseMonitor : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// isShown stays true, so every later state change that is not Paused, DeathAnimation or End
+	/// isShown stays true, so every later state change that is not Paused, MainMenu or End
 	/// plays the reverse animation again.
 	/// </summary>
 	private void HideMonitor() {

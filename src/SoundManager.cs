@@ -52,7 +52,7 @@ public class SoundManager : MonoBehaviour
 
     private void OnGameStateChanged(GameController.GameState oldState, GameController.GameState newState)
     {
-        // Pausing force-mutes layers 0 and 1. Leaving pause for Playing or Menu lifts it.
+        // Pausing force-mutes layers 0 and 1. Leaving pause for Playing or MainMenu lifts it.
         if (newState == GameController.GameState.Paused)
         {
             ForceMuteLayer(0, true);
@@ -65,7 +65,7 @@ public class SoundManager : MonoBehaviour
                 ForceMuteLayer(1, false);
             }
             else
-                if (oldState == GameController.GameState.Paused && newState == GameController.GameState.Menu)
+                if (oldState == GameController.GameState.Paused && newState == GameController.GameState.MainMenu)
                 {
                     ForceMuteLayer(0, false);
                     ForceMuteLayer(1, false);

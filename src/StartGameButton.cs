@@ -2,7 +2,7 @@ using UnityEngine;
 
 
 /// <summary>
-/// Lets the player start a run only while the game is in the DeathAnimation state; the collider is
+/// Lets the player start a run only while the game is in the MainMenu state; the collider is
 /// switched on and off by game state changes.
 /// </summary>
 public class StartGameButton : MonoBehaviour {
@@ -16,7 +16,7 @@ public class StartGameButton : MonoBehaviour {
 	void OnGameStateChanged(GameController.GameState oldState, GameController.GameState newState)
 	{
 		DebugIf.Log("StarButton: state " + newState);
-		if(newState == GameController.GameState.DeathAnimation)
+		if(newState == GameController.GameState.MainMenu)
 		{
 			collider.enabled = true;
 		}

@@ -58,12 +58,12 @@ public class TouchController : MonoBehaviour
    }
    
    /// <summary>
-   /// A continue (DeathAnimation to Playing) resets the count, so it measures taps since the last
-   /// start or continue.
+   /// A start from the main menu (MainMenu to Playing) resets the count, so it measures taps since
+   /// the run began.
    /// </summary>
    void OnGameStateChanged(GameController.GameState oldState, GameController.GameState newState)
    {
-      if(oldState == GameController.GameState.DeathAnimation && newState == GameController.GameState.Playing)
+      if(oldState == GameController.GameState.MainMenu && newState == GameController.GameState.Playing)
           { numberOfClicksSinceStart = 0; }
    }
    

@@ -6,8 +6,8 @@ public class TutorialDebugButton : MonoBehaviour
 
     void Awake()
     {
-        // None and ForceDisable both count as off, so the label offers to turn the tutorial on.
-        if(TutorialController.Instance.testTutorial == TutorialController.TestTutorialState.None || 
+        // Automatic and ForceDisable both count as off, so the label offers to turn the tutorial on.
+        if(TutorialController.Instance.testTutorial == TutorialController.TestTutorialState.Automatic || 
         TutorialController.Instance.testTutorial == TutorialController.TestTutorialState.ForceDisable)
         {
             text.text = "Tutorial ON";
@@ -22,9 +22,9 @@ public class TutorialDebugButton : MonoBehaviour
     {
         if(isDown)
         {
-            // Toggles between ForceEnable and ForceDisable only; None is never set again after the
+            // Toggles between ForceEnable and ForceDisable only; Automatic is never set again after the
             // first press.
-            if(TutorialController.Instance.testTutorial == TutorialController.TestTutorialState.None || 
+            if(TutorialController.Instance.testTutorial == TutorialController.TestTutorialState.Automatic || 
                 TutorialController.Instance.testTutorial == TutorialController.TestTutorialState.ForceDisable)
             {
                 text.text = "Tutorial OFF";
