@@ -7,13 +7,14 @@ using UnityEngine;
 
 public static class Host
 {
-    /// <summary>Drops any earlier scene and loads a new one; prefsFile null keeps saved settings in memory.</summary>
+    /// <summary>Drops any earlier scene, loads a new one and runs its first frame; prefsFile null keeps saved settings in memory.</summary>
     public static void Load(string prefsFile = null, int seed = 0)
     {
         Engine.Reset(seed);
         PlayerPrefs.FilePath = prefsFile;
         Screen.SetResolution(1280, 720, true);
         SceneBuilder.Build();
+        Engine.Step();
     }
 
     /// <summary>Runs one command; returns the status line, or what was wrong with the command.</summary>

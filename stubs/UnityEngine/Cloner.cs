@@ -76,7 +76,7 @@ namespace UnityEngine
                 foreach (FieldInfo field in t.GetFields(Fields))
                 {
                     object copy;
-                    if (!field.IsNotSerialized && !field.IsInitOnly && !field.IsLiteral
+                    if (!field.IsDefined(typeof(NonSerializedAttribute), false) && !field.IsInitOnly && !field.IsLiteral
                         && TryCopy(field.GetValue(source), field.FieldType, map, depth, out copy))
                     {
                         field.SetValue(target, copy);
@@ -184,7 +184,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo field in t.GetFields(Fields))
                 {
-                    if (field.IsNotSerialized || field.IsInitOnly || field.IsLiteral || !Serializable(field.FieldType)
+                    if (field.IsDefined(typeof(NonSerializedAttribute), false) || field.IsInitOnly || field.IsLiteral || !Serializable(field.FieldType)
                         || !(field.IsPublic || field.IsDefined(typeof(SerializeField), false)) || typeof(Object).IsAssignableFrom(field.FieldType))
                     {
                         continue;
