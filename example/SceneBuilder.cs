@@ -401,6 +401,7 @@ public static class SceneBuilder
             new[] { Name.mSwitchTwoSparkCenter, Name.mSwitchTwoSparkSides });
         TwoBoxRotate cubes = RotateModul<TwoBoxRotate>("TwoBoxRotate", ModulNames.ModulName.RotateCubes);
         cubes.killer2 = Killer(cubes.rotateObject.transform, 0, -Lane, 1, 1).collider;
+        Add<FoodSpawnLocation>("FoodSpawnLocation", cubes.transform, 4.4f);
         entries(cubes, 0, new[] { Name.mRotatingCubesUp, Name.mRotatingCubesRight });
         entries(RotateModul<OneBoxRotate>("OneBoxRotate", ModulNames.ModulName.RotateOneCube), 0,
             new[] { Name.mRotatingColumnUp, Name.mRotatingColumnRight, Name.mRotatingColumnDown, Name.mRotatingColumnLeft });

@@ -55,9 +55,8 @@ public class Obstacle : Modul, IComparable
 
     private void SortFoodLocations()
     {
-        // The subtraction is cast to int, so locations less than 1 unit apart in x compare as
-        // equal; for example, a gap of 0.7 gives 0.
-        Array.Sort(foodLocations, (loc1, loc2) => (int)(loc1.transform.position.x - loc2.transform.position.x));
+        // Sorted by x, left to right, so the last location is the one the robot reaches last.
+        Array.Sort(foodLocations, (loc1, loc2) => loc1.transform.position.x.CompareTo(loc2.transform.position.x));
     }
 
     protected bool NextObstacle(Obstacle obstacle)

@@ -15,6 +15,23 @@ static class Play
         Do("wait 3");
     }
 
+    /// <summary>Boots and taps the start button: a run is on.</summary>
+    public static void Start()
+    {
+        Boot();
+        Do("tap StartGameButton");
+    }
+
+    /// <summary>Runs frames until the condition holds; fails after the given seconds of game time.</summary>
+    public static void Until(System.Func<bool> condition, float seconds = 30)
+    {
+        for (int frames = (int)(seconds / Engine.FrameStep); !condition(); frames--)
+        {
+            Assert.True(frames > 0, "condition not reached in " + seconds + " s");
+            Engine.Step();
+        }
+    }
+
     /// <summary>Runs a command as the example does; it must be understood.</summary>
     public static string Do(string command)
     {

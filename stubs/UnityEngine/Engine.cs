@@ -152,7 +152,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>One frame: time, scheduled calls, triggers, Start, Update, coroutines, animator events, LateUpdate, OnGUI, end of frame, destruction.</summary>
+        /// <summary>One frame: time, scheduled calls, Start, triggers, Update, coroutines, animator events, LateUpdate, OnGUI, end of frame, destruction.</summary>
         public static void Step()
         {
             Time.Advance(FrameStep);
@@ -166,8 +166,8 @@ namespace UnityEngine
                 Guard(call.Value);
             }
 
-            Physics.Simulate(colliders, touching);
             StartPending();
+            Physics.Simulate(colliders, touching);
             Broadcast("Update");
             ResumeCoroutines(false);
             foreach (Animator animator in animators.ToArray())
