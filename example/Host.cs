@@ -99,8 +99,16 @@ public static class Host
             return "no game in the scene";
         }
         return string.Format(CultureInfo.InvariantCulture,
-            "state={0} time={1:F2} elapsed={2:F2} speed={3:F2} energy={4}/{5} run={6} bank={7} best={8} | tap: {9}",
+            "state={0} time={1:F2} elapsed={2:F2} speed={3:F2} energy={4}/{5} run={6} bank={7} best={8} | tap: {9} | shows: {10}",
             game.State, Time.time, run.eplasedTime, run.CurrentSpeed, run.currentEnergy, config.maximumEnergy,
-            run.totalEnergyEaten, game.GetAccumulatedEnergy(), game.GetLocalHighScore(), string.Join(" ", Tappable()));
+            run.totalEnergyEaten, game.GetAccumulatedEnergy(), game.GetLocalHighScore(), string.Join(" ", Tappable()), string.Join(", ", Shown()));
+    }
+
+    /// <summary>What the screen's labels say now: each active label of the user interface with some text.</summary>
+    static string[] Shown()
+    {
+        return Engine.SceneObjects.Where(go => go.GetComponentInParent<UIRoot>() != null)
+            .Select(go => go.GetComponent<UILabel>()).Where(label => label != null && label.text != "")
+            .Select(label => label.name + "=" + label.text.Replace("\n", " ")).ToArray();
     }
 }

@@ -14,6 +14,8 @@ public static class SceneBuilder
     public static void Build()
     {
         Engine.BeginScene();
+        soundSource = Source("SoundSource", 0);
+        musicSource = Source("MusicSource", 2);
 
         // The game controller comes first, so its Start runs before its children's.
         GameController game = Node("GameController").AddComponent<GameController>();
@@ -459,9 +461,6 @@ public static class SceneBuilder
     /// <summary>The moving level (borders, robot spawner, lanes, camera) under the Mover; the modules, menu and friend markers stay in the world.</summary>
     static void Level(Transform game)
     {
-        soundSource = Source("SoundSource", 0);
-        musicSource = Source("MusicSource", 2);
-
         Mover mover = Add<Mover>("Mover", game);
         mover.leftBorder = Node("LeftBorder", mover.transform, -15).transform;
         mover.rightBorder = Node("RightBorder", mover.transform, 30).transform;
@@ -730,6 +729,7 @@ public static class SceneBuilder
         PauseMonitor pause = root.AddComponent<PauseMonitor>();
         pause.animator = root.AddComponent<Animator>();
         pause.monitorMesh = Node("Mesh", root.transform);
+        pause.animator.AddActivation("pause_menu_reverse", 0.3f, pause.monitorMesh, false);
         Button<ContinueInPauseMenu>(pause.monitorMesh.transform);
         Button<MainMenuButtonInPauseMenu>(pause.monitorMesh.transform);
         return root;

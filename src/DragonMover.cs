@@ -151,8 +151,8 @@ public class DragonMover : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Coming from End, the dragon is first placed at the center point's height. End drops the
-	/// target so Update stops chasing.
+	/// Coming from End, the dragon is first placed at the center point's height. End, or a return to
+	/// the main menu, drops the target so Update stops chasing.
 	/// </summary>
 	public void OnGameStateChanged(GameController.GameState oldState, GameController.GameState newState) {
 		if(newState == GameController.GameState.Playing) {
@@ -170,7 +170,7 @@ public class DragonMover : MonoBehaviour {
 			chaseFood = true;
 			transitioning = true;
 			falling = false;
-		} else if(newState == GameController.GameState.End) {
+		} else if(newState == GameController.GameState.End || newState == GameController.GameState.MainMenu) {
 			DebugIf.Log("Target food kinullázva: " + targetFood);
 			targetFood = null;
 			chaseFood = false;

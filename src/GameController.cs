@@ -1001,10 +1001,9 @@ public class GameController : MonoBehaviour
             return true;
         }
 
-        // Revive is granted only when banked energy is strictly greater than the cost, so a
-        // balance equal to the cost is refused. Example: balance 100, cost 100 gives false;
-        // balance 101 leaves 1 after paying.
-        if (GetAccumulatedEnergy() > GetNextReviveCost())
+        // Revive is granted when the banked energy covers the cost, as a robot is sold at
+        // cost <= bank. Example: balance 100, cost 100 gives true and leaves 0 after paying.
+        if (GetAccumulatedEnergy() >= GetNextReviveCost())
         {
             GameController.Instance.ChangeAccumulatedEnergy(-GameController.Instance.GetNextReviveCost());
             this.gameVariables.numberOfRevivesUsed++;

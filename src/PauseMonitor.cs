@@ -39,11 +39,11 @@ public class PauseMonitor : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// isShown stays true, so every later state change that is not Paused, MainMenu or End
-	/// plays the reverse animation again.
+	/// Plays the reverse animation once; isShown is cleared, so later state changes do not play it
+	/// again.
 	/// </summary>
 	private void HideMonitor() {
 		animator.Play("pause_menu_reverse", 0);
-		isShown = true;
+		isShown = false;
 	}
 }

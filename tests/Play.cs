@@ -22,6 +22,13 @@ static class Play
         Do("tap StartGameButton");
     }
 
+    /// <summary>The robot hits a killer without a shield; returns when the run has ended.</summary>
+    public static void Die()
+    {
+        Dragon.Instance.KillerTouched(ObstacleRepository.Instance.prefabs.First(p => p.prefab is LavaDrop).prefab.GetComponentInChildren<Killer>());
+        Until(() => Game.State == GameController.GameState.End);
+    }
+
     /// <summary>Runs frames until the condition holds; fails after the given seconds of game time.</summary>
     public static void Until(System.Func<bool> condition, float seconds = 30)
     {

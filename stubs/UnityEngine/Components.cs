@@ -261,11 +261,13 @@ namespace UnityEngine
 
     /// <summary>
     /// Keeps the played state, triggers and bools. The clip events that the real clips carry are registered by
-    /// the scene (AddEvent); playing a state, setting a trigger or setting a bool true sends each event
-    /// registered under that name to this object after its delay, in game time.
+    /// the scene (AddEvent, and AddActivation for a clip that switches an object on or off); playing a state,
+    /// setting a trigger or setting a bool true runs each one registered under that name after its delay, in
+    /// game time.
     /// </summary>
     public class Animator : Behaviour
     {
+        /// <summary>Sends function (with argument) to this object, or, with a target, sets the target's active state as a clip curve does.</summary>
         [Serializable]
         public class ClipEvent
         {
@@ -273,6 +275,8 @@ namespace UnityEngine
             public float delay;
             public string function;
             public string argument;
+            public GameObject target;
+            public bool active;
         }
 
         public List<ClipEvent> clipEvents = new List<ClipEvent>();
@@ -286,6 +290,11 @@ namespace UnityEngine
         public void AddEvent(string name, float delay, string function, string argument = null)
         {
             clipEvents.Add(new ClipEvent { name = name, delay = delay, function = function, argument = argument });
+        }
+
+        public void AddActivation(string name, float delay, GameObject target, bool active)
+        {
+            clipEvents.Add(new ClipEvent { name = name, delay = delay, target = target, active = active });
         }
 
         public void Play(string stateName)
@@ -338,7 +347,15 @@ namespace UnityEngine
             foreach (var entry in due.Where(e => e.Key <= Time.time).ToArray())
             {
                 due.Remove(entry);
-                if (!destroyed && enabled && gameObject.activeInHierarchy)
+                if (destroyed || !enabled || !gameObject.activeInHierarchy)
+                {
+                    continue;
+                }
+                if (entry.Value.target != null)
+                {
+                    entry.Value.target.SetActive(entry.Value.active);
+                }
+                else
                 {
                     gameObject.SendMessage(entry.Value.function, entry.Value.argument);
                 }
