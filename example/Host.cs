@@ -10,9 +10,21 @@ public static class Host
     /// <summary>Drops any earlier scene, loads a new one and runs its first frame; prefsFile null keeps saved settings in memory.</summary>
     public static void Load(string prefsFile = null, int seed = 0)
     {
+        Reset(prefsFile, seed);
+        Build();
+    }
+
+    /// <summary>Drops any earlier scene and opens the store of saved settings.</summary>
+    public static void Reset(string prefsFile = null, int seed = 0)
+    {
         Engine.Reset(seed);
         PlayerPrefs.FilePath = prefsFile;
         Screen.SetResolution(1280, 720, true);
+    }
+
+    /// <summary>Loads the scene and runs its first frame.</summary>
+    public static void Build()
+    {
         SceneBuilder.Build();
         Engine.Step();
     }

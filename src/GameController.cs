@@ -660,7 +660,7 @@ public class GameController : MonoBehaviour
     {
         //achievement küldése
         
-        if (totalScore >= 10000)
+        if (totalScore >= 100000)
         {
             PluginManager.Instance.GamePlatform.UnlockAchievent(Achievements.HundredTousandCellsTotal.ToString(), result =>
             {

@@ -7,11 +7,23 @@ using Xunit;
 
 static class Play
 {
-    /// <summary>A fresh scene with an empty store, booted to the main menu.</summary>
-    public static void Boot()
+    /// <summary>A fresh scene, offline, with an empty store in which the settings are saved before the scene loads.</summary>
+    public static void Load(params System.Action[] settings)
     {
         Engine.Out = null;
-        Host.Load();
+        Online.Off();
+        Host.Reset();
+        foreach (System.Action setting in settings)
+        {
+            setting();
+        }
+        Host.Build();
+    }
+
+    /// <summary>A fresh scene with an empty store, offline, booted to the main menu.</summary>
+    public static void Boot(params System.Action[] settings)
+    {
+        Load(settings);
         Do("wait 3");
     }
 

@@ -20,11 +20,17 @@ namespace ChartboostStandIn
 
 		static HashSet<string> cached = new HashSet<string>();
 
+		/// <summary>
+		/// Host knob: while set, the network has no ad to give and every cache fails.
+		/// </summary>
+		public static bool NoFill;
+
 		static ChartboostAds()
 		{
 			Engine.Resetting += () =>
 			{
 				cached.Clear();
+				NoFill = false;
 				Cached = null;
 				CacheFailed = null;
 				Displayed = null;
@@ -66,11 +72,11 @@ namespace ChartboostStandIn
 			Engine.Print("[chartboost] Cache " + type + " " + location);
 			Engine.Later(() =>
 			{
-				if (string.IsNullOrEmpty(location))
+				if (string.IsNullOrEmpty(location) || NoFill)
 				{
 					if (CacheFailed != null)
 					{
-						CacheFailed(type, location, "No location");
+						CacheFailed(type, location, NoFill ? "No fill" : "No location");
 					}
 					return;
 				}
