@@ -601,6 +601,8 @@ public static class SceneBuilder
         share.isMainMenuShare = true;
         Add<FacebookAutoDisableControllert>("FacebookAutoDisable", m).elements = new[] { share.gameObject };
         Button<MoreGamesButton>(m);
+        TutorialDebugButton tutorial = Button<TutorialDebugButton>(m);
+        tutorial.text = Label("Text", tutorial.transform);
         return panel;
     }
 
@@ -628,6 +630,13 @@ public static class SceneBuilder
         hud.fpsLabel = Label("FpsLabel", hud.widget.transform);
         hud.shieldFullIcon = Add<UISprite>("ShieldFullIcon", hud.EnergyBarWidget.transform);
         hud.energyGlowTween = Add<UITweener>("Glow", hud.EnergyBarWidget.transform);
+
+        // The debug buttons a debug build has on its play screen.
+        Transform debug = Add<UIWidget>("DebugPanel", hud.widget.transform).transform;
+        Button<RestoreOldSpeedButton>(debug);
+        Button<RobotCollaiderConfigButton>(debug, "On").isOn = true;
+        Button<RobotCollaiderConfigButton>(debug, "Off").isOn = false;
+        Button<SpeedIncreaseButton>(debug).gameObject.AddComponent<UIToggle>();
 
         PauseGameMenuController pause = Add<PauseGameMenuController>("PauseMenu", panel.transform);
         pause.pauseButton = Add<UIWidget>("PauseButton", pause.transform);

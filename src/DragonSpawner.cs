@@ -82,7 +82,7 @@ public class DragonSpawner : MonoBehaviour {
 		timerOut = new InverseLerpGameTimer();
 		timerIn.TimerHandler += OnTimerIn;
 		timerIn.TimerBreakHandler += OnTimerInBreak;
-		timerIn.TimerHandler += OnTimerOut;
+		timerOut.TimerHandler += OnTimerOut;
 	}
 
 	/// <summary>

@@ -6,6 +6,7 @@ using UnityEngine;
 public class EnemyRobot : SlideBox
 {
     public EnemyRobots[] robots;
+    private bool passed;
 
     public override void SetState(int stateInPattern)
     {
@@ -14,6 +15,24 @@ public class EnemyRobot : SlideBox
 
         base.SetState(stateInPattern);
 
+    }
+
+    protected override void OnEnable()
+    {
+        base.OnEnable();
+        passed = false;
+    }
+
+    protected override void OnTimerUpdate()
+    {
+        base.OnTimerUpdate();
+        // A robot that the player has flown past counts as destroyed.
+        if (!passed && GameController.Instance.State == GameController.GameState.Playing
+            && GetEndPoint().transform.position.x < Dragon.Instance.transform.position.x)
+        {
+            passed = true;
+            ObstacleSpawner.Instance.EnemyRobotPassed();
+        }
     }
 
     private void RandomSwapRobot()

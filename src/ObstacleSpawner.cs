@@ -33,6 +33,7 @@ public class ObstacleSpawner : MonoBehaviour {
 		FillingWithEmpty
 	}
 	EnemyRobotStateType enemyRobotState;
+	int enemyRobotsLeft;
 	public static ObstacleSpawner Instance {
 		get {
 			if ( instance == null ) {
@@ -137,6 +138,7 @@ public class ObstacleSpawner : MonoBehaviour {
 			if (EnemyRobotSpawner.Instance.CanEnemyRobotsBeNext (StageController.Instance.CurrentStage)) {
 				DebugIf.Log ("Ellenfél robotok jönnek mostantól");
 				currentPattern = EnemyRobotSpawner.Instance.BeginRobotSpawn (StageController.Instance.CurrentStage);
+				enemyRobotsLeft = System.Array.FindAll (currentPattern, robot => robot.prefab is EnemyRobot).Length;
 				enemyRobotState = EnemyRobotStateType.Spawning;
 				StageController.Instance.LockStage ();
 				currentIndex = 0;
@@ -165,8 +167,20 @@ public class ObstacleSpawner : MonoBehaviour {
 		GameController.Instance.FoodManager.SpawnNextFood (modul);
 	}
 
+	/// <summary>
+	/// Called by each robot of the wave that the player has flown past; the last one ends the section.
+	/// </summary>
+	public void EnemyRobotPassed() {
+		GameController.Instance.EnemyRobotDestroyed ();
+		enemyRobotsLeft--;
+		if (enemyRobotsLeft == 0) {
+			OnLastEnemyRobotDestroyed ();
+		}
+	}
+
 	void OnLastEnemyRobotDestroyed() {
 		StageController.Instance.UnlockStage ();
+		GameController.Instance.EnemyRobotSectionEnded ();
 	}
 
 	/// <summary>

@@ -68,8 +68,8 @@ public class TutorialController : MonoBehaviour
             bool tutorialNeeded = false;
             if (testTutorial == TestTutorialState.Automatic)
             {
-                // LoadBool gets true as its default here, so a missing setting means no tutorial.
-                tutorialNeeded = !GameSettings.LoadBool(GameSettings.SettingsBool.TutorialCompleted, true);
+                // A missing setting means the tutorial was never completed, so a new player gets it.
+                tutorialNeeded = !GameSettings.LoadBool(GameSettings.SettingsBool.TutorialCompleted, false);
             }
             else if (testTutorial == TestTutorialState.ForceEnable)
             {

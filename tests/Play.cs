@@ -7,12 +7,14 @@ using Xunit;
 
 static class Play
 {
-    /// <summary>A fresh scene, offline, with an empty store in which the settings are saved before the scene loads.</summary>
+    /// <summary>
+    /// A fresh scene, offline, with an empty store in which the tutorial is done and the settings are saved before the
+    /// scene loads.
+    /// </summary>
     public static void Load(params System.Action[] settings)
     {
-        Engine.Out = null;
-        Online.Off();
-        Host.Reset();
+        Reload(null);
+        GameSettings.Save(GameSettings.SettingsBool.TutorialCompleted, true);
         foreach (System.Action setting in settings)
         {
             setting();
@@ -20,7 +22,22 @@ static class Play
         Host.Build();
     }
 
-    /// <summary>A fresh scene with an empty store, offline, booted to the main menu.</summary>
+    /// <summary>A new scene, offline, over the store kept in the file (a fresh store when null), run to the main menu.</summary>
+    public static void Restart(string prefsFile)
+    {
+        Reload(prefsFile);
+        Host.Build();
+        Do("wait 3");
+    }
+
+    static void Reload(string prefsFile)
+    {
+        Engine.Out = null;
+        Online.Off();
+        Host.Reset(prefsFile);
+    }
+
+    /// <summary>Load, then run to the main menu.</summary>
     public static void Boot(params System.Action[] settings)
     {
         Load(settings);

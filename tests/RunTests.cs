@@ -95,7 +95,9 @@ public class RunTests
     [Fact]
     public void TheLevelScrollsWithTheSpeedCurve_ModulesComeAndGoThroughThePools_AndStagesBringGatesAndTints()
     {
-        Play.Start();
+        Play.Boot();
+        ObstacleRepository.Instance.overridePattern = new[] { Name.eLavaDropOff, Name.oEmpty };
+        Play.Do("tap StartGameButton");
         Dragon.Instance.canBeKilled = false;
         Transform mover = Mover.Instance.transform;
         float x = mover.position.x;
@@ -104,21 +106,24 @@ public class RunTests
         Assert.Equal(x + Play.Run.CurrentSpeed * Time.smoothDeltaTime, mover.position.x, 3);
 
         Play.Do("wait 35");
-
         Assert.True(Play.Run.CurrentSpeed > Play.Game.ConfigValues.speedByTime.Evaluate(0));
-        Modul[] live = ObstacleSpawner.Instance.GetComponentsInChildren<Modul>();
+        Play.Run.speedOverride = 12;
+        Play.Do("wait 20");
+
         // A module is checked every 3 s, so it goes back to its pool within about 3 s of passing the left border.
-        Assert.All(live, m => Assert.True(m.GetEndPoint().transform.position.x > Mover.Instance.leftBorder.position.x - 3 * Play.Run.CurrentSpeed));
-        int pooled = Object.FindObjectOfType<ObjectManager>().GetComponentsInChildren<Obstacle>(true).Length;
-        Play.Do("wait 10");
-        Assert.Equal(pooled, Object.FindObjectOfType<ObjectManager>().GetComponentsInChildren<Obstacle>(true).Length);
-        Assert.NotEmpty(BackgroundSpawner.FindObjectOfType<BackgroundSpawner>().GetComponentsInChildren<Background>());
+        Assert.All(ObstacleSpawner.Instance.GetComponentsInChildren<Modul>(),
+            m => Assert.True(m.GetEndPoint().transform.position.x > Mover.Instance.leftBorder.position.x - 3 * Play.Run.CurrentSpeed));
+        int lavaDropsPassed = Play.Run.harmlessObstacles[(int)ModulNames.ModulName.LavaDrop];
+        int lavaDropsMade = Object.FindObjectOfType<ObjectManager>().GetComponentsInChildren<LavaDrop>(true).Length
+            + ObstacleSpawner.Instance.GetComponentsInChildren<LavaDrop>().Length;
+        Assert.True(lavaDropsPassed > 20 && lavaDropsMade < 10, lavaDropsPassed + " passed, " + lavaDropsMade + " made");
+        Assert.NotEmpty(Object.FindObjectOfType<BackgroundSpawner>().GetComponentsInChildren<Background>());
         Assert.NotEmpty(Object.FindObjectOfType<SceneryManager>().Sceneries);
 
         SectionGate gate = StageController.Instance.spawnedGate;
         Assert.NotNull(gate);
         Assert.Equal((StageController.Instance.CurrentStage + 1).ToString(), gate.stageNumberLabel.text);
-        Background after = BackgroundSpawner.FindObjectOfType<BackgroundSpawner>().GetComponentsInChildren<Background>()
+        Background after = Object.FindObjectOfType<BackgroundSpawner>().GetComponentsInChildren<Background>()
             .Last(b => b.transform.position.x > gate.transform.position.x);
         Assert.Equal(TintManager.Instance.GetTintColor(after.transform.position.x), after.GetComponentInChildren<Renderer>().material.color);
         Assert.Empty(Play.Errors());

@@ -1,0 +1,39 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class WaveTests
+{
+    [Fact]
+    public void AWaveComesAtAGate_EachRobotPassedCounts_AndItsEndUnlocksTheStage()
+    {
+        Play.Boot();
+        StageController.Instance.stageTimePeriod = 6;
+        Play.Do("tap StartGameButton");
+        Dragon.Instance.canBeKilled = false;
+
+        Play.Until(() => ObstacleSpawner.Instance.GetComponentInChildren<EnemyRobot>() != null, 120);
+        int stage = StageController.Instance.CurrentStage;
+        float elapsed = Play.Run.eplasedTime;
+        Play.Do("wait 1");
+        Assert.Equal(elapsed, Play.Run.eplasedTime);
+
+        Play.Until(() => Play.Game.GetTotalEnemiesDestroyed() == 3, 60);
+        Assert.Equal(3, Play.Run.enemiesDestroyed);
+        Assert.Contains("[error] Submit Score error: Unknown leaderboard: total_robots_leaderboard", Engine.Output);
+        Play.Until(() => StageController.Instance.CurrentStage > stage, 60);
+        Assert.True(Play.Run.eplasedTime > elapsed);
+        Assert.Equal((StageController.Instance.CurrentStage + 1).ToString(), StageController.Instance.spawnedGate.stageNumberLabel.text);
+    }
+
+    [Fact]
+    public void AnEnemyRobotKillsWithTheEnemyRobotAnimation()
+    {
+        Play.Start();
+        Killer robot = ObstacleRepository.Instance.prefabs.First(p => p.prefab is EnemyRobot).prefab.GetComponentsInChildren<Killer>(true)[0];
+
+        Dragon.Instance.KillerTouched(robot);
+
+        Assert.Equal("enemy_robot_killer", Dragon.Instance.animator.LastTrigger);
+    }
+}
