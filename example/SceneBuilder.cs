@@ -510,7 +510,7 @@ public static class SceneBuilder
         Node("MenuDragonPosition", menu.transform).AddComponent<MenuDragonPosition>();
         CameraAspectController aspects = cameraObject.AddComponent<CameraAspectController>();
         aspects.menu = menu;
-        aspects.cameras = new[] { Aspect(cameraObject.transform, "16:9", 16, 9), Aspect(cameraObject.transform, "4:3", 4, 3) };
+        aspects.cameras = new[] { Aspect(cameraObject.transform, "16:9", 16, 9, 15), Aspect(cameraObject.transform, "4:3", 4, 3, 18) };
 
         ModulController modules = Add<ModulController>("ModulController", game);
         Add<ObstacleSpawner>("ObstacleSpawner", modules.transform).mover = mover;
@@ -525,6 +525,11 @@ public static class SceneBuilder
         foodModel.AddComponent<MeshRenderer>();
         foods.foodPrefab = food;
 
+        LineHolderObject line = Prefab<LineHolderObject>("LineHolder");
+        line.startLine = Node("StartLine", line.transform).AddComponent<LineRenderer>();
+        line.endLine = Node("EndLine", line.transform).AddComponent<LineRenderer>();
+        Add<PathIndicatorAlways>("PathIndicatorAlways", game).lineHolderPrefab = line;
+
         FriendScoreObjectSpawner friends = Add<FriendScoreObjectSpawner>("FriendScoreObjectSpawner", game);
         HighScoreMonitor monitor = Prefab<HighScoreMonitor>("HighScoreMonitor");
         monitor.scoreLabel = Label("Score", monitor.transform);
@@ -532,10 +537,11 @@ public static class SceneBuilder
         friends.highScoreMonitorPrefab = monitor;
     }
 
-    static CameraAspectController.CameraAspect Aspect(Transform camera, string name, float width, float height)
+    /// <summary>An aspect slot whose MenuSlot sits the given distance in front of the camera; narrower screens need more.</summary>
+    static CameraAspectController.CameraAspect Aspect(Transform camera, string name, float width, float height, float menuDistance)
     {
         AspectSlot slot = Add<AspectSlot>("AspectSlot." + name, camera);
-        Node("MenuSlot", slot.transform, -10, 0, 15).AddComponent<MenuSlot>();
+        Node("MenuSlot", slot.transform, -10, 0, menuDistance).AddComponent<MenuSlot>();
         return new CameraAspectController.CameraAspect { slot = slot, aspectWith = width, aspectHeight = height };
     }
 

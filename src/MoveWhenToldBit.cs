@@ -28,9 +28,8 @@ public class MoveWhenToldBit : MonoBehaviour {
 	}
 
     public void BeginMoving() {
-        // This is false only while moving and moved are both set, which never happens together, so
-        // every call restarts the move from the current position.
-        if (!moving || !moved) {
+        // Only the first call moves; a call while moving or after the move does nothing.
+        if (!moving && !moved) {
             initialLocalPos = transform.localPosition;
             moveStartedTime = Time.time;
             moving = true;

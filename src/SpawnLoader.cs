@@ -76,9 +76,9 @@ public class SpawnLoader : MonoBehaviour
             go.SetActive(true);
             SpawnItem spItem = go.GetComponent<SpawnItem>();
 
-            // MinValue is written twice, so it ends at 0 and MaxValue stays at its default of 0.
+            // The row's range is 0 to 5, the weights the spawn-rate sliders allow.
             spItem.Value = modul.weight;
-            spItem.MinValue = 5;
+            spItem.MaxValue = 5;
             spItem.MinValue = 0;
             spItem.obstacleName.text = modul.modulPrefab.name;
         }

@@ -37,6 +37,15 @@ static class Play
         Host.Reset(prefsFile);
     }
 
+    /// <summary>A small scene of a test's own instead of the game's: the objects the action makes, then woken.</summary>
+    public static void Scene(System.Action build)
+    {
+        Reload(null);
+        Engine.BeginScene();
+        build();
+        Engine.EndScene();
+    }
+
     /// <summary>Load, then run to the main menu.</summary>
     public static void Boot(params System.Action[] settings)
     {

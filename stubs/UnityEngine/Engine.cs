@@ -89,6 +89,7 @@ namespace UnityEngine
             loading = false;
             QuitRequested = false;
             Time.Reset();
+            GUI.EndPass();
             Random.seed = seed;
         }
 
@@ -176,6 +177,7 @@ namespace UnityEngine
             }
             Broadcast("LateUpdate");
             Broadcast("OnGUI");
+            GUI.EndPass();
             ResumeCoroutines(true);
             DestroyPending();
         }
