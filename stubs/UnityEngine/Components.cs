@@ -101,7 +101,6 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public bool isKinematic;
-        public bool useGravity = true;
         public Vector3 velocity;
 
         /// <summary>No solver: the force is only added to the velocity, for the host to read.</summary>

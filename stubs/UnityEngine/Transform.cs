@@ -1,12 +1,11 @@
 // Stand-in for the engine's Transform: a real hierarchy with local and world position, rotation and scale.
 // Setting parent keeps the world pose, as the engine does.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         [NonSerialized] internal Transform parentTransform;
         [NonSerialized] internal readonly List<Transform> children = new List<Transform>();
@@ -57,31 +56,6 @@ namespace UnityEngine
                 }
                 return t;
             }
-        }
-
-        public int childCount { get { return children.Count; } }
-
-        public Transform GetChild(int index)
-        {
-            return children[index];
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return children.ToArray().GetEnumerator();
-        }
-
-        /// <summary>Finds a direct child by name.</summary>
-        public Transform Find(string name)
-        {
-            foreach (Transform child in children)
-            {
-                if (child.name == name)
-                {
-                    return child;
-                }
-            }
-            return null;
         }
 
         public Transform parent
