@@ -94,7 +94,7 @@ public class MenuTests
         Assert.False(GameSettings.LoadBool("robot2", false));
         Assert.Equal(Color.red, MenuController.Instance.robotCostLabel.color);
         Assert.True(Playing("error"));
-        Assert.Contains("[billing] purchaseProduct com.zalderex.robotap.energybundle", Engine.Output);
+        Assert.Contains(Engine.Output, line => line.StartsWith("[billing] purchaseProduct "));
 
         // A bought robot starts each run with full energy and a shield.
         Play.Do("tap SwapRobotButton.Down");

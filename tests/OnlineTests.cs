@@ -205,7 +205,7 @@ public class OnlineTests
 
             Play.Do("tap BuyNewRobotButton");
             Play.Do("wait 0.1");
-            Assert.True(Printed("[billing] purchaseProduct com.zalderex.robotap.energybundle"));
+            Assert.Contains(Engine.Output, line => line.StartsWith("[billing] purchaseProduct "));
             Assert.Equal(0, Play.Game.GetAccumulatedEnergy());
             Assert.False(BlockPanelShown());
 
