@@ -10,10 +10,7 @@ public class DragTests
         PhysicsDraggable box = null;
         Play.Scene(() =>
         {
-            GameObject main = new GameObject("Main");
-            main.tag = "MainCamera";
-            main.AddComponent<Camera>();
-            main.transform.position = new Vector3(0, 0, -10);
+            Play.MainCamera();
             box = new GameObject("Box").AddComponent<PhysicsDraggable>();
             box.gameObject.AddComponent<BoxCollider>();
         });

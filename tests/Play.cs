@@ -46,6 +46,15 @@ static class Play
         Engine.EndScene();
     }
 
+    /// <summary>For a small scene: the main camera, 10 in front of the origin, looking at it.</summary>
+    public static void MainCamera()
+    {
+        GameObject main = new GameObject("Main");
+        main.tag = "MainCamera";
+        main.AddComponent<Camera>();
+        main.transform.position = new Vector3(0, 0, -10);
+    }
+
     /// <summary>Load, then run to the main menu.</summary>
     public static void Boot(params System.Action[] settings)
     {

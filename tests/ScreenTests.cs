@@ -21,10 +21,7 @@ public class ScreenTests
         UIViewport viewport = null;
         Play.Scene(() =>
         {
-            GameObject main = new GameObject("Main");
-            main.tag = "MainCamera";
-            main.AddComponent<Camera>();
-            main.transform.position = new Vector3(0, 0, -10);
+            Play.MainCamera();
             viewport = new GameObject("Viewport").AddComponent<UIViewport>();
             viewport.topLeft = new GameObject("TopLeft").transform;
             viewport.bottomRight = new GameObject("BottomRight").transform;
