@@ -64,8 +64,6 @@ namespace UnityEngine
             }
         }
 
-        public bool isDone { get { return request.IsCompleted; } }
-
         /// <summary>Null when the answer was a 2xx status.</summary>
         public string error
         {
