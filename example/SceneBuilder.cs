@@ -81,10 +81,10 @@ public static class SceneBuilder
         return box;
     }
 
-    /// <summary>A pressable object: named after its class (with a suffix where the class is used twice) and with a collider.</summary>
-    static T Button<T>(Transform parent, string suffix = null) where T : MonoBehaviour
+    /// <summary>A pressable object: named after its class (with a suffix where the class is used twice) and with a 1 x 1 collider.</summary>
+    static T Button<T>(Transform parent, string suffix = null, float x = 0, float y = 0) where T : MonoBehaviour
     {
-        GameObject go = Node(typeof(T).Name + (suffix == null ? "" : "." + suffix), parent);
+        GameObject go = Node(typeof(T).Name + (suffix == null ? "" : "." + suffix), parent, x, y);
         Box(go, 1, 1);
         return go.AddComponent<T>();
     }
@@ -583,38 +583,40 @@ public static class SceneBuilder
         menu.bestScoreLabel = Label("BestScoreLabel", m);
         Button<StartGameButton>(m).textPlaceholder = Label("Text", m, "Tap to start");
 
-        Button<SwapRobotButton>(m, "Up").plussDragonType = true;
-        Button<SwapRobotButton>(m, "Down").plussDragonType = false;
+        Button<SwapRobotButton>(m, "Up", 0, 2).plussDragonType = true;
+        Button<SwapRobotButton>(m, "Down", 0, -2).plussDragonType = false;
         main.upArrowSprite = Add<UISprite>("NextRobot", m);
         main.downArrowSprite = Add<UISprite>("PreviousRobot", m);
         RobotScrollScript scroll = Add<RobotScrollScript>("RobotScrollScript", m);
         scroll.scroll = scroll.gameObject.AddComponent<UIScrollView>();
 
+        // The buy button stands over the start button, in front of it.
         BuyNewRobotButton buy = Button<BuyNewRobotButton>(m);
+        buy.gameObject.AddComponent<UIWidget>().depth = 1;
         menu.buyRobotButton = buy.gameObject;
         menu.robotCostLabel = Label("RobotCostLabel", buy.transform);
         buy.audioPlayerController = Sounds(buy.transform, soundSource, "error", "buy");
         buy.warningAnimation = Warning(buy.transform, menu.robotCostLabel);
 
-        Button<OptionsButton>(m);
-        menu.optionsMenu = Node("OptionsMenu", m);
+        Button<OptionsButton>(m, null, -3, -3);
+        menu.optionsMenu = Node("OptionsMenu", m, -3, -2);
         CheckBox(menu.optionsMenu.transform, "Music", GameSettings.SettingsBool.IsMusic);
-        CheckBox(menu.optionsMenu.transform, "Sound", GameSettings.SettingsBool.IsMusicAndSoundEnabled);
+        CheckBox(menu.optionsMenu.transform, "Sound", GameSettings.SettingsBool.IsMusicAndSoundEnabled, 1);
 
-        Button<GooglePlayButton>(m, "Leaderboards").type = GooglePlayButton.Type.Leaderboards;
-        Button<GooglePlayButton>(m, "Achievements").type = GooglePlayButton.Type.Achievements;
-        FacebookShareButton share = Button<FacebookShareButton>(m, "Menu");
+        Button<GooglePlayButton>(m, "Leaderboards", 3, -3).type = GooglePlayButton.Type.Leaderboards;
+        Button<GooglePlayButton>(m, "Achievements", 4, -3).type = GooglePlayButton.Type.Achievements;
+        FacebookShareButton share = Button<FacebookShareButton>(m, "Menu", 5, -3);
         share.isMainMenuShare = true;
         Add<FacebookAutoDisableControllert>("FacebookAutoDisable", m).elements = new[] { share.gameObject };
-        Button<MoreGamesButton>(m);
-        TutorialDebugButton tutorial = Button<TutorialDebugButton>(m);
+        Button<MoreGamesButton>(m, null, -5, -3);
+        TutorialDebugButton tutorial = Button<TutorialDebugButton>(m, null, -5, 3);
         tutorial.text = Label("Text", tutorial.transform);
         return panel;
     }
 
-    static void CheckBox(Transform parent, string suffix, GameSettings.SettingsBool type)
+    static void CheckBox(Transform parent, string suffix, GameSettings.SettingsBool type, float y = 0)
     {
-        MusicAndSoundCheckBox box = Button<MusicAndSoundCheckBox>(parent, suffix);
+        MusicAndSoundCheckBox box = Button<MusicAndSoundCheckBox>(parent, suffix, 0, y);
         box.type = type;
         Transform t = box.transform;
         box.iconTextureDefault = Add<UISprite>("Icon", t);
@@ -637,17 +639,21 @@ public static class SceneBuilder
         hud.shieldFullIcon = Add<UISprite>("ShieldFullIcon", hud.EnergyBarWidget.transform);
         hud.energyGlowTween = Add<UITweener>("Glow", hud.EnergyBarWidget.transform);
 
-        // The debug buttons a debug build has on its play screen.
-        Transform debug = Add<UIWidget>("DebugPanel", hud.widget.transform).transform;
-        Button<RestoreOldSpeedButton>(debug);
-        Button<RobotCollaiderConfigButton>(debug, "On").isOn = true;
+        // The debug buttons a debug build has on its play screen, a column at the left edge in front of the touch area.
+        UIWidget debugPanel = Add<UIWidget>("DebugPanel", hud.widget.transform, -5);
+        debugPanel.depth = 1;
+        Transform debug = debugPanel.transform;
+        Button<RestoreOldSpeedButton>(debug, null, 0, 2);
+        Button<RobotCollaiderConfigButton>(debug, "On", 0, 1).isOn = true;
         Button<RobotCollaiderConfigButton>(debug, "Off").isOn = false;
-        Button<SpeedIncreaseButton>(debug).gameObject.AddComponent<UIToggle>();
+        Button<SpeedIncreaseButton>(debug, null, 0, -1).gameObject.AddComponent<UIToggle>();
 
         PauseGameMenuController pause = Add<PauseGameMenuController>("PauseMenu", panel.transform);
-        pause.pauseButton = Add<UIWidget>("PauseButton", pause.transform);
+        pause.pauseButton = Add<UIWidget>("PauseButton", pause.transform, 5, 3);
+        pause.pauseButton.depth = 1;
         Button<PauseAndPlayButton>(pause.pauseButton.transform);
 
+        // The full-screen touch area, behind the buttons.
         GameObject touch = Node("TouchController", panel.transform);
         touch.AddComponent<TouchPanelController>().collaider = Box(touch, 100, 100);
         touch.AddComponent<TouchController>();
@@ -666,7 +672,9 @@ public static class SceneBuilder
 
     static UIPanel BlockPanel()
     {
+        // Full screen, in front of everything but the loading screen.
         UIPanel panel = Panel("BlockPanel");
+        panel.depth = 10;
         BlockPanelController block = panel.gameObject.AddComponent<BlockPanelController>();
         block.panel = Node("Blocker", panel.transform);
         block.panel.AddComponent<UIWidget>();
@@ -676,7 +684,9 @@ public static class SceneBuilder
 
     static UIPanel NoConnectionPanel()
     {
+        // A popup in front of the menu and the play screen.
         UIPanel panel = Panel("NoConnectionPanel");
+        panel.depth = 5;
         NoConnectionInternetPanelController popup = panel.gameObject.AddComponent<NoConnectionInternetPanelController>();
         popup.widget = Add<UIWidget>("Popup", panel.transform);
         Label("Message", popup.widget.transform, "No internet connection");
@@ -686,7 +696,10 @@ public static class SceneBuilder
 
     static UIPanel LoadingPanel()
     {
+        // Full screen, in front of everything.
         UIPanel panel = Panel("LoadingPanel");
+        panel.depth = 20;
+        Box(panel.gameObject, 100, 100);
         panel.gameObject.AddComponent<LoadingScreen>();
         GameObject bar = Node("LoadingWidget", panel.transform);
         bar.AddComponent<UIProgressBar>();

@@ -7,7 +7,10 @@ public class BootTests
     [Fact]
     public void BootRestsInTheMainMenu_WithTheServicesSetUpAndTheMenuTappable()
     {
-        Play.Boot();
+        Play.Load();
+        // The loading screen covers the menu until the pools are filled.
+        Assert.StartsWith("nothing to tap", Host.Execute("tap StartGameButton"));
+        Play.Do("wait 3");
 
         Assert.Empty(Play.Errors());
         Assert.Equal(GameController.GameState.MainMenu, Play.Game.State);

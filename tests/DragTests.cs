@@ -16,10 +16,11 @@ public class DragTests
         });
         Engine.Step();
 
-        UICamera.Press(box.gameObject);
+        box.SendMessage("OnPress", true);
         GameObject touch = GameObject.Find("Touch Point");
         Assert.Equal(100, touch.GetComponent<SpringJoint>().spring);
         Assert.Same(box.rigidbody, touch.GetComponent<SpringJoint>().connectedBody);
+        box.SendMessage("OnPress", false);
         Engine.Step();
         Assert.True(touch == null);
 

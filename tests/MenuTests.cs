@@ -52,10 +52,11 @@ public class MenuTests
             Assert.DoesNotContain("BuyNewRobotButton", Host.Tappable());
             Play.Do("swipe up");
             Play.Do("wait 1");
-
-            Play.Do("tap StartGameButton");
             Assert.Same(second, Dragon.Instance);
-            Play.Die();
+
+            // A locked robot can't start a run: the buy button stands over the start button.
+            Assert.StartsWith("nothing to tap", Host.Execute("tap StartGameButton"));
+            Assert.DoesNotContain("StartGameButton", Host.Tappable());
             Assert.Empty(Play.Errors());
 
             Play.Restart(store);
@@ -132,6 +133,7 @@ public class MenuTests
             Play.Do("wait 2.5");
             Play.Do("tap PauseAndPlayButton");
             Play.Do("tap MainMenuButtonInPauseMenu");
+            Play.Do("wait 3");
             Play.Do("tap OptionsButton");
             MusicAndSoundCheckBox music = GameObject.Find("MusicAndSoundCheckBox.Music").GetComponent<MusicAndSoundCheckBox>();
 

@@ -255,8 +255,11 @@ public class OnlineTests
             Assert.True(Printed("[upsight] sendContentRequest more_games_only"));
             Play.Do("wait 0.2");
             Assert.True(BlockPanelShown());
+            Assert.StartsWith("nothing to tap", Host.Execute("tap StartGameButton"));
             Play.Do("wait 1");
             Assert.False(BlockPanelShown());
+            Play.Do("tap StartGameButton");
+            Assert.Equal(GameController.GameState.Playing, Play.Game.State);
         }
     }
 }

@@ -1,4 +1,5 @@
-// Stand-in for NGUI's UICamera: delivers a press to an object as NGUI does (OnPress(true), then OnPress(false)); no raycasting.
+// Stand-in for NGUI's UICamera: delivers a press to an object as NGUI does (OnPress(true), then OnPress(false)) from
+// inside the next frame; the front-most collider of the user interface over the pressed point takes it, in place of a raycast.
 using System;
 using System.Reflection;
 using UnityEngine;
@@ -26,7 +27,8 @@ public class UICamera : MonoBehaviour
 
 	/// <summary>
 	/// Host: true when a press would reach the object: it is active in the hierarchy, has an enabled
-	/// collider and a component that handles OnPress.
+	/// collider and a component that handles OnPress, and no collider of the user interface in front of it
+	/// (higher panel depth, then widget depth) covers its centre.
 	/// </summary>
 	public static bool CanPress(GameObject go)
 	{
@@ -45,7 +47,7 @@ public class UICamera : MonoBehaviour
 			// Only the object's own components receive the press.
 			if (behaviour != null && behaviour.gameObject == go && HasOnPress(behaviour.GetType()))
 			{
-				return true;
+				return !Covered(go);
 			}
 		}
 
@@ -53,8 +55,8 @@ public class UICamera : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Host: a press and release on the object. Returns false, doing nothing, when the press would not
-	/// reach it.
+	/// Host: a press and release on the object, delivered in the next frame after the pending Starts, if it
+	/// still reaches the object then. Returns false, doing nothing, when the press would not reach it now.
 	/// </summary>
 	public static bool Press(GameObject go)
 	{
@@ -63,16 +65,48 @@ public class UICamera : MonoBehaviour
 			return false;
 		}
 
-		Vector3 point = go.transform.position;
-		lastHit.point = point;
-		if (Camera.main != null)
+		Engine.Later(() =>
 		{
-			lastTouchPosition = Camera.main.WorldToScreenPoint(point);
+			if (!CanPress(go))
+			{
+				return;
+			}
+
+			Vector3 point = go.transform.position;
+			lastHit.point = point;
+			if (Camera.main != null)
+			{
+				lastTouchPosition = Camera.main.WorldToScreenPoint(point);
+			}
+
+			go.SendMessage("OnPress", true);
+			go.SendMessage("OnPress", false);
+		});
+		return true;
+	}
+
+	static bool Covered(GameObject go)
+	{
+		Vector3 point = go.collider.bounds.center;
+		long depth = Depth(go);
+		foreach (GameObject other in Engine.SceneObjects)
+		{
+			Collider c = other.collider;
+			if (c != null && c.enabled && c.bounds.min.x <= point.x && point.x <= c.bounds.max.x && c.bounds.min.y <= point.y
+				&& point.y <= c.bounds.max.y && other.GetComponentInParent<UIRoot>() != null && Depth(other) > depth)
+			{
+				return true;
+			}
 		}
 
-		go.SendMessage("OnPress", true);
-		go.SendMessage("OnPress", false);
-		return true;
+		return false;
+	}
+
+	static long Depth(GameObject go)
+	{
+		UIPanel panel = go.GetComponentInParent<UIPanel>();
+		UIWidget widget = go.GetComponentInParent<UIWidget>();
+		return (panel == null ? 0 : panel.depth) * 100000L + (widget == null ? 0 : widget.depth);
 	}
 
 	static bool HasOnPress(Type type)

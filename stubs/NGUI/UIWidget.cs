@@ -3,6 +3,11 @@ using UnityEngine;
 
 public class UIWidget : UIRect
 {
+	/// <summary>
+	/// The order within its panel: a widget of higher depth is in front and takes the presses there.
+	/// </summary>
+	public int depth;
+
 	[SerializeField]
 	private Color mColor = Color.white;
 

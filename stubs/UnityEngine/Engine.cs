@@ -153,7 +153,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>One frame: time, scheduled calls, Start, triggers, Update, coroutines, animator events, LateUpdate, OnGUI, end of frame, destruction.</summary>
+        /// <summary>One frame: time, Start, scheduled calls and presses, triggers, Update, coroutines, animator events, LateUpdate, OnGUI, end of frame, destruction.</summary>
         public static void Step()
         {
             Time.Advance(FrameStep);
@@ -161,13 +161,13 @@ namespace UnityEngine
             keysDown.UnionWith(keysPressed);
             keysPressed.Clear();
 
+            StartPending();
             foreach (var call in later.Where(c => c.Key <= Time.frameCount).ToArray())
             {
                 later.Remove(call);
                 Guard(call.Value);
             }
 
-            StartPending();
             Physics.Simulate(colliders, touching);
             Broadcast("Update");
             ResumeCoroutines(false);
