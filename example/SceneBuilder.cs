@@ -269,6 +269,8 @@ public static class SceneBuilder
         slide.offPosition = new Vector3(0, offY, 0);
         slide.movingObject = Node("Slider", slide.transform, 3);
         Killer(slide.movingObject.transform, 0, 0, 1, 8);
+        // Open, the slide leaves the centre lane clear, and the energy stays there.
+        CenterFood(slide);
         return slide;
     }
 

@@ -168,10 +168,9 @@ public class ObstacleSpawner : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Called by each robot of the wave that the player has flown past; the last one ends the section.
+	/// Called by each robot of the wave that the player has flown past; the last one unlocks the stage.
 	/// </summary>
 	public void EnemyRobotPassed() {
-		GameController.Instance.EnemyRobotDestroyed ();
 		enemyRobotsLeft--;
 		if (enemyRobotsLeft == 0) {
 			OnLastEnemyRobotDestroyed ();
@@ -180,7 +179,6 @@ public class ObstacleSpawner : MonoBehaviour {
 
 	void OnLastEnemyRobotDestroyed() {
 		StageController.Instance.UnlockStage ();
-		GameController.Instance.EnemyRobotSectionEnded ();
 	}
 
 	/// <summary>

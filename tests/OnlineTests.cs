@@ -112,6 +112,10 @@ public class OnlineTests
         Assert.True(Unlocked("FIVE_FRIEND"));
         Assert.Equal(new[] { "ann", "cid", "dan", "eve", "fay" }, GameSettings.LoadString(GameSettings.SettingsString.FriendsBeaten, "")
             .Split(new[] { "||" }, System.StringSplitOptions.RemoveEmptyEntries).OrderBy(id => id));
+
+        // The markers go on the way to the main menu.
+        Play.Until(() => Play.Game.State == GameController.GameState.MainMenu);
+        Assert.Null(Object.FindObjectOfType<HighScoreMonitor>());
     }
 
     [Fact]

@@ -161,6 +161,35 @@ public class RunTests
     }
 
     [Fact]
+    public void AnOpenedSlideLeavesTheRobotsLaneClear_AClosedOneKills()
+    {
+        Play.Start();
+        foreach (bool open in new[] { true, true, true, true, false })
+        {
+            Play.Do("tap RobotCollaiderConfigButton.Off");
+            // The next slide, once the robot is past the module before it; from there only the slide can hit.
+            Slide slide = null;
+            Play.Until(() => (slide = ObstacleSpawner.Instance.GetComponentsInChildren<Slide>().FirstOrDefault(s => !(s is Ball)
+                && s.transform.position.x - 2 < RobotX() && RobotX() < s.transform.position.x)) != null, 120);
+            Play.Do("tap RobotCollaiderConfigButton.On");
+            if (slide.IsCenterLaneClear() != open)
+            {
+                Play.Do("tap");
+            }
+            if (!open)
+            {
+                // The cells eaten on the way fill up a shield, which would take the hit.
+                Dragon.Instance.DeactivateShield();
+            }
+            Play.Until(() => RobotX() > slide.transform.position.x + 4.5f || Play.Game.State == GameController.GameState.End);
+
+            Assert.Equal(open ? GameController.GameState.Playing : GameController.GameState.End, Play.Game.State);
+        }
+    }
+
+    static float RobotX() { return Dragon.Instance.transform.position.x; }
+
+    [Fact]
     public void FoodLocationsAreSortedLeftToRight_SoTheLastCellEndsTheObstacle()
     {
         Play.Boot();

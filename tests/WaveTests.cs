@@ -5,7 +5,7 @@ using Xunit;
 public class WaveTests
 {
     [Fact]
-    public void AWaveComesAtAGate_EachRobotPassedCounts_AndItsEndUnlocksTheStage()
+    public void AWaveComesAtAGate_StopsTheClock_AndItsLastRobotPassedUnlocksTheStage()
     {
         Play.Boot();
         StageController.Instance.stageTimePeriod = 6;
@@ -18,11 +18,9 @@ public class WaveTests
         Play.Do("wait 1");
         Assert.Equal(elapsed, Play.Run.eplasedTime);
 
-        Play.Until(() => Play.Game.GetTotalEnemiesDestroyed() == 3, 60);
-        Assert.Equal(3, Play.Run.enemiesDestroyed);
-        Assert.Contains("[error] Submit Score error: Unknown leaderboard: total_robots_leaderboard", Engine.Output);
         Play.Until(() => StageController.Instance.CurrentStage > stage, 60);
         Assert.True(Play.Run.eplasedTime > elapsed);
+        Assert.Empty(Play.Errors());
         Assert.Equal((StageController.Instance.CurrentStage + 1).ToString(), StageController.Instance.spawnedGate.stageNumberLabel.text);
     }
 
