@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using ChartboostStandIn;
+using Chartboost;
 
 /// <summary>
 /// Ad provider over Chartboost: interstitials and reward videos per location. While an interstitial is

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using FlurryStandIn;
+using Flurry;
 
 /// <summary>
 /// Analytics through Flurry.

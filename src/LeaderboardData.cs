@@ -7,11 +7,6 @@ public class LeaderboardData
 {
 	public Score[] scores = new Score[0];
 
-	public LeaderboardData()
-	{
-
-	}
-
 	public LeaderboardData(Score[] scores)
 	{
 		this.scores = scores;
@@ -26,11 +21,6 @@ public class LeaderboardData
 	{
 		public string playerId;
 		public long value;
-
-		public Score()
-		{
-
-		}
 
 		public Score(string playerId, long value)
 		{

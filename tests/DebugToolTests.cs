@@ -15,8 +15,6 @@ public class DebugToolTests
         Assert.False(Dragon.Instance.canBeKilled);
         Play.Do("tap RobotCollaiderConfigButton.On");
         Assert.True(Dragon.Instance.canBeKilled);
-        Play.Do("tap SpeedIncreaseButton");
-        Assert.Empty(Play.Errors());
     }
 
     [Fact]

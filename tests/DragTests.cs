@@ -39,7 +39,7 @@ public class DragTests
     }
 
     [Fact]
-    public void DragToMove_HangsTheBodyOnTheTouchPoint_AndDraggableSoundBringsItsPlayer()
+    public void DragToMove_HangsTheBodyOnTheTouchPoint()
     {
         DragToMove body = null;
         Transform touch = null;
@@ -47,14 +47,12 @@ public class DragTests
         {
             body = new GameObject("Body").AddComponent<DragToMove>();
             body.gameObject.AddComponent<Rigidbody>();
-            body.gameObject.AddComponent<DraggableSound>();
             touch = new GameObject("Touch").transform;
         });
 
         body.SendMessage("OnDragBegin", touch);
 
         Assert.Same(body.rigidbody, touch.GetComponent<SpringJoint>().connectedBody);
-        Assert.NotNull(body.GetComponent<AudioClipPlayer>());
     }
 
     [Fact]

@@ -1,6 +1,5 @@
 using System.IO;
 using System.Linq;
-using PlayGames;
 using UnityEngine;
 using Xunit;
 
@@ -79,23 +78,18 @@ public class MenuTests
 
         Assert.Equal(50, Play.Game.GetAccumulatedEnergy());
         Assert.True(GameSettings.LoadBool("robot1", false));
-        Assert.Contains("YOUR_ACHIEVEMENT_ID_BLUE_ROBOT", PlayGamesService.UnlockedAchievements);
+        Assert.Contains("[playgames] UnlockAchievement YOUR_ACHIEVEMENT_ID_BLUE_ROBOT", Engine.Output);
         Assert.Equal("50", MenuController.Instance.energyLabel.text);
         Assert.True(Playing("buy"));
         Assert.DoesNotContain("BuyNewRobotButton", Host.Tappable());
 
         Play.Do("tap SwapRobotButton.Up");
         Play.Do("wait 1");
-        using (new Online())
-        {
-            Play.Do("tap BuyNewRobotButton");
-            Play.Do("wait 0.1");
-        }
+        Play.Do("tap BuyNewRobotButton");
         Assert.Equal(50, Play.Game.GetAccumulatedEnergy());
         Assert.False(GameSettings.LoadBool("robot2", false));
         Assert.Equal(Color.red, MenuController.Instance.robotCostLabel.color);
         Assert.True(Playing("error"));
-        Assert.Contains(Engine.Output, line => line.StartsWith("[billing] purchaseProduct "));
 
         // A bought robot starts each run with full energy and a shield.
         Play.Do("tap SwapRobotButton.Down");

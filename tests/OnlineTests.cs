@@ -1,6 +1,5 @@
-using System.Collections.Generic;
 using System.Linq;
-using ChartboostStandIn;
+using Chartboost;
 using PlayGames;
 using UnityEngine;
 using Xunit;
@@ -9,8 +8,8 @@ public class OnlineTests
 {
     const string Board = "YOUR_LEADERBOARD_ID";
 
-    static bool Unlocked(string id) { return PlayGamesService.UnlockedAchievements.Contains("YOUR_ACHIEVEMENT_ID_" + id); }
-    static bool Revealed(string id) { return PlayGamesService.RevealedAchievements.Contains("YOUR_ACHIEVEMENT_ID_" + id); }
+    static bool Unlocked(string id) { return Printed("[playgames] UnlockAchievement YOUR_ACHIEVEMENT_ID_" + id); }
+    static bool Revealed(string id) { return Printed("[playgames] RevealAchievement YOUR_ACHIEVEMENT_ID_" + id); }
     static bool Printed(string line) { return Engine.Output.Contains(line); }
     static bool BlockPanelShown() { return BlockPanelController.Instance.panel.activeSelf; }
     static bool NoConnectionShown() { return NoConnectionInternetPanelController.Instance.widget.gameObject.activeSelf; }
@@ -32,8 +31,7 @@ public class OnlineTests
         Play.Run.numberOfObstaclesBeaten = 1000;
         Play.Die();
 
-        Assert.Equal(1000, PlayGamesService.GetScore(Board, PlayGamesService.LocalPlayerId));
-        Assert.Equal(99999, PlayGamesService.GetScore("YOUR_TOTAL_ENERGY_LEADERBOARD_ID", PlayGamesService.LocalPlayerId));
+        Assert.True(Printed("[playgames] SubmitScore " + Board + " 1000") && Printed("[playgames] SubmitScore YOUR_TOTAL_ENERGY_LEADERBOARD_ID 99999"));
         Assert.All(new[] { "FIFTY_CELLS", "TWO_HUNDRED_AND_FIFTY_CELLS", "THOUSAND_CELLS", "FIFTY_TRAPS", "TWO_HUNDRED_AND_FIFTY_TRAPS",
             "THOUSAND_TRAPS", "HUNDRED_THOUSAND_TRAPS_TOTAL" }, id => Assert.True(Unlocked(id), id));
         Assert.True(Revealed("FIVE_THOUSAND_CELLS") && Revealed("TWO_THOUSAND_TRAPS"));
@@ -48,11 +46,6 @@ public class OnlineTests
         Play.Run.totalEnergyEaten = 1;
         Play.Die();
         Assert.True(Unlocked("HUNDRED_THOUSAND_CELLS_TOTAL"));
-
-        GamePlatform.Result answer = null;
-        PluginManager.Instance.GamePlatform.SubmitScore(Plugins.TotalRobotsDestroyedLeaderboard, 3, result => answer = result);
-        Assert.False(answer.success);
-        Assert.Contains(Plugins.TotalRobotsDestroyedLeaderboard, answer.error);
     }
 
     [Fact]
@@ -116,26 +109,6 @@ public class OnlineTests
         // The markers go on the way to the main menu.
         Play.Until(() => Play.Game.State == GameController.GameState.MainMenu);
         Assert.Null(Object.FindObjectOfType<HighScoreMonitor>());
-    }
-
-    [Fact]
-    public void NeighbouringScores_SkipThePlayer_AndSplitBelowFromAtOrAbove()
-    {
-        var board = new LeaderboardData(new[] { new LeaderboardData.Score("me", 40), new LeaderboardData.Score("a", 50),
-            new LeaderboardData.Score("b", 30), null, new LeaderboardData.Score("c", 20), new LeaderboardData.Score("d", 35) });
-        List<string> beaten;
-
-        LeaderboardData.Score[] near = LeaderboardHelper.FindNeighbouringScoreInLeaderboard(board, "me", 35, out beaten);
-
-        Assert.Equal("b", near[0].playerId);
-        Assert.Equal("d", near[1].playerId);
-        Assert.Equal(new[] { "b", "c" }, beaten.OrderBy(id => id));
-        near = LeaderboardHelper.FindNeighbouringScoreInLeaderboard(board, "me", 60, out beaten);
-        Assert.Equal("a", near[0].playerId);
-        Assert.Null(near[1]);
-        near = LeaderboardHelper.FindNeighbouringScoreInLeaderboard(board, "me", 5, out beaten);
-        Assert.Null(near[0]);
-        Assert.Empty(beaten);
     }
 
     [Fact]

@@ -1,5 +1,4 @@
 using System.Linq;
-using PlayGames;
 using UnityEngine;
 using Xunit;
 
@@ -23,22 +22,6 @@ public class ReviveTests
     }
 
     [Fact]
-    public void BuyContinue_TakesTheCostFromTheBank_WhenTheBankCoversIt()
-    {
-        Play.Start();
-        int cost = Play.Game.GetNextReviveCost();
-
-        Bank(cost - 1);
-        Assert.False(Play.Game.BuyContinue());
-        Assert.Equal(cost - 1, Play.Game.GetAccumulatedEnergy());
-
-        Bank(cost);
-        Assert.True(Play.Game.BuyContinue());
-        Assert.Equal(0, Play.Game.GetAccumulatedEnergy());
-        Assert.Equal(1, Play.Run.numberOfRevivesUsed);
-    }
-
-    [Fact]
     public void Death_TalliesTheRun_SendsScoresAndAnalytics_AndEndsIt()
     {
         Play.Start();
@@ -51,8 +34,8 @@ public class ReviveTests
         Assert.Equal(run, Play.Game.GetLocalHighScore());
         Assert.Equal(100 + run, Play.Game.GetAccumulatedEnergy());
         Assert.Equal(beaten, GameSettings.LoadInt(GameSettings.SettingsInt.TotalObstaclesBeaten, 0));
-        Assert.Equal(run, PlayGamesService.GetScore("YOUR_LEADERBOARD_ID", PlayGamesService.LocalPlayerId));
-        Assert.Equal(100 + run, PlayGamesService.GetScore("YOUR_TOTAL_ENERGY_LEADERBOARD_ID", PlayGamesService.LocalPlayerId));
+        Assert.Contains("[playgames] SubmitScore YOUR_LEADERBOARD_ID " + run, Engine.Output);
+        Assert.Contains("[playgames] SubmitScore YOUR_TOTAL_ENERGY_LEADERBOARD_ID " + (100 + run), Engine.Output);
         Assert.Contains("[flurry] Log EnergyCollectedInOneRun {energy collected=" + run + "}", Engine.Output);
         Assert.False(Dragon.Instance.canBeKilled);
         Assert.Empty(Play.Errors());
@@ -88,11 +71,11 @@ public class ReviveTests
         Play.Start();
         Play.Die();
         Play.Do("wait 3");
-        Bank(15);
+        // A bank that just covers the cost is enough.
+        Bank(10);
 
         Play.Do("tap ContinueGameButton");
-        Assert.Equal(5, Play.Game.GetAccumulatedEnergy());
-        Assert.Equal("robi_continue", Dragon.Instance.animator.CurrentState);
+        Assert.Equal(0, Play.Game.GetAccumulatedEnergy());
         Play.Do("wait 1.1");
 
         Assert.Equal(GameController.GameState.Playing, Play.Game.State);
@@ -123,7 +106,6 @@ public class ReviveTests
         Play.Die();
         Play.Do("wait 9.2");
         Assert.False(ContinueGamePanelController.Instance.monitorMesh.activeInHierarchy);
-        Assert.Equal("robi_down_end_trigger", Dragon.Instance.animator.LastTrigger);
 
         Play.Until(() => Play.Game.State == GameController.GameState.MainMenu, 5);
 

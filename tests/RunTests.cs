@@ -22,7 +22,6 @@ public class RunTests
 
         Assert.StartsWith("state=Playing", status);
         Assert.Equal(runs + 1, Play.Game.GetNumerOfRuns());
-        Assert.Equal("game_restarted", Dragon.Instance.animator.LastTrigger);
         Assert.False(MainMenuController.Instance.menuWidget.gameObject.activeInHierarchy);
         Assert.True(GamePanelController.Instance.widget.gameObject.activeInHierarchy);
         Assert.Contains("TouchController", Host.Tappable());

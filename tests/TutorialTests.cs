@@ -1,5 +1,4 @@
 using System.IO;
-using PlayGames;
 using UnityEngine;
 using Xunit;
 
@@ -44,7 +43,7 @@ public class TutorialTests
             Assert.True(GamePanelController.Instance.EnergyBarWidget.gameObject.activeSelf);
             Play.Until(() => Dragon.Instance.ExistsShield());
             Play.Until(() => GameSettings.LoadBool(GameSettings.SettingsBool.TutorialCompleted, false));
-            Assert.Contains("YOUR_ACHIEVEMENT_ID_TUTORIAL_COMPLETED", PlayGamesService.UnlockedAchievements);
+            Assert.Contains("[playgames] UnlockAchievement YOUR_ACHIEVEMENT_ID_TUTORIAL_COMPLETED", Engine.Output);
             Assert.Equal(0, Play.Run.speedOverride);
             Assert.Empty(Play.Errors());
 

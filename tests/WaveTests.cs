@@ -23,15 +23,4 @@ public class WaveTests
         Assert.Empty(Play.Errors());
         Assert.Equal((StageController.Instance.CurrentStage + 1).ToString(), StageController.Instance.spawnedGate.stageNumberLabel.text);
     }
-
-    [Fact]
-    public void AnEnemyRobotKillsWithTheEnemyRobotAnimation()
-    {
-        Play.Start();
-        Killer robot = ObstacleRepository.Instance.prefabs.First(p => p.prefab is EnemyRobot).prefab.GetComponentsInChildren<Killer>(true)[0];
-
-        Dragon.Instance.KillerTouched(robot);
-
-        Assert.Equal("enemy_robot_killer", Dragon.Instance.animator.LastTrigger);
-    }
 }

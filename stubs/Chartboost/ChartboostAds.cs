@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-namespace ChartboostStandIn
+namespace Chartboost
 {
 	public enum ChartboostAdType
 	{

@@ -2,7 +2,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-namespace FlurryStandIn
+namespace Flurry
 {
 	public static class FlurrySession
 	{

@@ -1,4 +1,4 @@
-// Stand-in for a play games service (what GooglePlayPlatform calls): a local player, scores and achievements kept in memory; each call prints and answers at once.
+// Stand-in for a play games service (what GooglePlayPlatform calls): a local player, scores kept in memory; each call prints and answers at once.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -48,8 +48,6 @@ namespace PlayGames
 		static Dictionary<string, Dictionary<string, long>> scores = new Dictionary<string, Dictionary<string, long>>();
 		// Player id -> name, for the players other than the local one.
 		static Dictionary<string, string> players = new Dictionary<string, string>();
-		static List<string> unlocked = new List<string>();
-		static List<string> revealed = new List<string>();
 
 		static PlayGamesService()
 		{
@@ -58,8 +56,6 @@ namespace PlayGames
 				signedIn = false;
 				scores.Clear();
 				players.Clear();
-				unlocked.Clear();
-				revealed.Clear();
 			};
 		}
 
@@ -103,10 +99,6 @@ namespace PlayGames
 				return;
 			}
 
-			if (!unlocked.Contains(achievementId))
-			{
-				unlocked.Add(achievementId);
-			}
 			Answer(callback, true, null);
 		}
 
@@ -119,10 +111,6 @@ namespace PlayGames
 				return;
 			}
 
-			if (!revealed.Contains(achievementId))
-			{
-				revealed.Add(achievementId);
-			}
 			Answer(callback, true, null);
 		}
 
@@ -212,36 +200,6 @@ namespace PlayGames
 		{
 			players[playerId] = name;
 			Keep(leaderboardId, playerId, value);
-		}
-
-		/// <summary>
-		/// Host: the best score a player holds on a leaderboard, or null.
-		/// </summary>
-		public static long? GetScore(string leaderboardId, string playerId)
-		{
-			Dictionary<string, long> board;
-			long value;
-			if (scores.TryGetValue(leaderboardId, out board) && board.TryGetValue(playerId, out value))
-			{
-				return value;
-			}
-			return null;
-		}
-
-		/// <summary>
-		/// Host: the ids of the unlocked achievements, in unlock order.
-		/// </summary>
-		public static IList<string> UnlockedAchievements
-		{
-			get { return unlocked.AsReadOnly(); }
-		}
-
-		/// <summary>
-		/// Host: the ids of the revealed achievements, in reveal order.
-		/// </summary>
-		public static IList<string> RevealedAchievements
-		{
-			get { return revealed.AsReadOnly(); }
 		}
 
 		static void Keep(string leaderboardId, string playerId, long value)

@@ -4,8 +4,7 @@ public class GooglePurchase
 	public enum GooglePurchaseState
 	{
 		Purchased,
-		Canceled,
-		Refunded
+		Canceled
 	}
 
 	public string productId;

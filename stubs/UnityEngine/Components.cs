@@ -51,14 +51,6 @@ namespace UnityEngine
         protected override Bounds LocalBounds { get { return new Bounds(center, size); } }
     }
 
-    public class SphereCollider : Collider
-    {
-        public Vector3 center;
-        public float radius = 0.5f;
-
-        protected override Bounds LocalBounds { get { return new Bounds(center, Vector3.one * radius * 2); } }
-    }
-
     /// <summary>Each frame, sends OnTriggerEnter/OnTriggerExit for overlapping colliders when one is a trigger and one side has a Rigidbody.</summary>
     internal static class Physics
     {
@@ -283,9 +275,6 @@ namespace UnityEngine
         [NonSerialized] Dictionary<string, bool> bools = new Dictionary<string, bool>();
         [NonSerialized] List<KeyValuePair<float, ClipEvent>> due = new List<KeyValuePair<float, ClipEvent>>();
 
-        public string CurrentState { get; private set; }
-        public string LastTrigger { get; private set; }
-
         public void AddEvent(string name, float delay, string function, string argument = null)
         {
             clipEvents.Add(new ClipEvent { name = name, delay = delay, function = function, argument = argument });
@@ -303,13 +292,11 @@ namespace UnityEngine
 
         public void Play(string stateName, int layer)
         {
-            CurrentState = stateName;
             Fire(stateName);
         }
 
         public void SetTrigger(string name)
         {
-            LastTrigger = name;
             Fire(name);
         }
 
