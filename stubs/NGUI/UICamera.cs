@@ -87,13 +87,12 @@ public class UICamera : MonoBehaviour
 
 	static bool Covered(GameObject go)
 	{
-		Vector3 point = go.collider.bounds.center;
+		Bounds point = new Bounds(go.collider.bounds.center, Vector3.zero);
 		long depth = Depth(go);
 		foreach (GameObject other in Engine.SceneObjects)
 		{
 			Collider c = other.collider;
-			if (c != null && c.enabled && c.bounds.min.x <= point.x && point.x <= c.bounds.max.x && c.bounds.min.y <= point.y
-				&& point.y <= c.bounds.max.y && other.GetComponentInParent<UIRoot>() != null && Depth(other) > depth)
+			if (c != null && c.enabled && c.bounds.Intersects(point) && other.GetComponentInParent<UIRoot>() != null && Depth(other) > depth)
 			{
 				return true;
 			}
