@@ -16,8 +16,8 @@ public class AudioClipGroup
 
 
     /// <summary>
-    /// Avoids playing the same clip twice in a row when there are several. Null entries stay
-    /// candidates.
+    /// Avoids playing the same clip twice in a row when there are several different ones. Null
+    /// entries stay candidates.
     /// </summary>
     public AudioClip RandomClip()
     {
@@ -30,6 +30,10 @@ public class AudioClipGroup
                 {
                     candidatesListReuse.Add(clips[i]);
                 }
+            }
+            if (candidatesListReuse.Count == 0)
+            {
+                candidatesListReuse.Add(previouslyPlayedClip);
             }
             AudioClip clip = candidatesListReuse[UnityEngine.Random.Range(0, candidatesListReuse.Count)];
             previouslyPlayedClip = clip;

@@ -26,7 +26,10 @@ public class AudioClipPlayer : MonoBehaviour
     public void PlaySound(string audioClipName, bool looping = false, float waitTime = 0f)
     {
 
-        DebugIf.LogError(audioSourcePrefab == null, "Hiányzó audioSourcePrefab: " + gameObject.transform.parent.parent.name);
+        if (audioSourcePrefab == null)
+        {
+            DebugIf.LogError("Hiányzó audioSourcePrefab: " + gameObject.transform.parent.parent.name);
+        }
 
         AudioClipGroup group = GetGroupForName(audioClipName);
 
@@ -79,8 +82,8 @@ public class AudioClipPlayer : MonoBehaviour
         if (loopingSounds.TryGetValue(audioClipName, out sourceObject) && sourceObject!=null)
         {
             sourceObject.Stop();
-            loopingSounds.Remove(audioClipName);
         }
+        loopingSounds.Remove(audioClipName);
     }
 
     /// <summary>

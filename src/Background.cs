@@ -72,7 +72,7 @@ public class Background : Modul {
 			// the target may end up placed.
 			List<Scenery> spawnedSceneries = new List<Scenery> (amountToBeSpawned);
 
-			for (int currentSpawnerIndex = 0; currentSpawnerIndex < scenerySpawners.Length; currentSpawnerIndex++) {
+			for (int currentSpawnerIndex = 0; currentSpawnerIndex < scenerySpawners.Length && currentlySpawned < amountToBeSpawned; currentSpawnerIndex++) {
 				var currentScenery = scenerySpawners [currentSpawnerIndex].SpawnIn();
 				// A slot that yields nothing is skipped without waiting a frame.
 				if (currentScenery == null) {
@@ -94,8 +94,7 @@ public class Background : Modul {
 					spawnedSceneries.Add (currentScenery);
 				}
 
-				// With a target of zero this breaks after the first slot, once its scenery has
-				// been kept or disposed.
+				// A target of zero spawns nothing; otherwise this stops once the target is kept.
 				if (currentlySpawned >= amountToBeSpawned) {
 					break;
 				}

@@ -14,7 +14,7 @@ public class CameraAspectController : MonoBehaviour {
     public GameObject menu;
 
     private int index = -1;
-    private float windowaspect = (float)Screen.width / (float)Screen.height;
+    private float windowaspect;
 
     /// <summary>
     /// Picks the entry whose width over height is closest to the screen's. A 1920x1080 screen is
@@ -22,6 +22,7 @@ public class CameraAspectController : MonoBehaviour {
     /// first and only the winner is re-enabled.
     /// </summary>
     private void Awake() {
+        windowaspect = (float)Screen.width / (float)Screen.height;
         float delta = 1000f;
         for(int i = 0; i < cameras.Length; i++) {
             float aspect = cameras[i].aspectWith / cameras[i].aspectHeight;

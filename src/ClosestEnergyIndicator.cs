@@ -51,6 +51,8 @@ public class ClosestEnergyIndicator : MonoBehaviour
         }
         else
         {
+            // A delay still pending from the start must not turn the guide on outside play.
+            StopAllCoroutines();
             SetVisible(false);
         }
     }

@@ -23,6 +23,7 @@ public class Dragon : MonoBehaviour
     public int ShieldNumber { get { return shieldNumber; } set { shieldNumber = value; } }
 
     public bool canBeKilled = true;
+    private float ghostModeEndTime;
 
     public DragonMover drangonMoverInstance;
     public DragonAnimationEventReceiver dragonAnimationEventReceiver;
@@ -282,20 +283,24 @@ public class Dragon : MonoBehaviour
     }
 
     /// <summary>
-    /// Each call ends on its own, so the earliest-ending call restores killability.
+    /// Overlapping calls keep the latest end, so only the last-ending call restores killability.
     /// </summary>
     public void ActivateGhostMode(float time)
     {
         DebugIf.Log("Ghost Mode Activated!");
         canBeKilled = false;
+        ghostModeEndTime = Mathf.Max(ghostModeEndTime, Time.time + time);
         StartCoroutine(DeactivateGhostModeAfter(time));
     }
 
     private IEnumerator DeactivateGhostModeAfter(float time)
     {
         yield return new WaitForSeconds(time);
-        canBeKilled = true;
-        DebugIf.Log("Ghost Mode Deactivated.");
+        if (Time.time >= ghostModeEndTime)
+        {
+            canBeKilled = true;
+            DebugIf.Log("Ghost Mode Deactivated.");
+        }
     }
 
     public void RandomChangeAnimationWithMenu()

@@ -184,6 +184,7 @@ public class DragonMover : MonoBehaviour {
 		
 		if ((GameController.Instance != null)
 		    && (GameController.Instance.FoodManager.FoodSpawnedHandler != null)) {
+			GameController.Instance.gameStateChangedHandler -= OnGameStateChanged;
 			GameController.Instance.FoodManager.FoodSpawnedHandler -= OnFoodSpawned;
 			if ((GameController.Instance.FoodManager.FoodEatenHandler != null)) { 
 				GameController.Instance.FoodManager.FoodEatenHandler -= OnFoodEaten;

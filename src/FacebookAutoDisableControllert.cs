@@ -6,13 +6,18 @@ public class FacebookAutoDisableControllert : MonoBehaviour
     public GameObject[] elements;
 
     /// <summary>
-    /// Handlers subscribe to static events and are never removed, so destroyed objects stay
-    /// subscribed.
+    /// Handlers subscribe to static events and are removed when this object is destroyed.
     /// </summary>
     void Awake ()
     {
         FacebookManager.dialogCompletedWithUrlEvent += HideFacebook;
         FacebookManager.shareDialogSucceededEvent += HideFacebook;
+    }
+
+    void OnDestroy ()
+    {
+        FacebookManager.dialogCompletedWithUrlEvent -= HideFacebook;
+        FacebookManager.shareDialogSucceededEvent -= HideFacebook;
     }
     
     /// <summary>

@@ -18,6 +18,7 @@ public class FriendScoreObjectSpawner : MonoBehaviour
 	LeaderboardData.Score[] scores;
 	[HideInInspector]
 	public HashSet<HighScoreMonitor> spawnedMonitors = new HashSet<HighScoreMonitor>();
+	Dictionary<HighScoreMonitor, LeaderboardData.Score> shownScores = new Dictionary<HighScoreMonitor, LeaderboardData.Score>();
 
 	public void Awake() {
 		friendScoreObjectSpawner = this;
@@ -49,6 +50,7 @@ public class FriendScoreObjectSpawner : MonoBehaviour
 		monitorPos.y = 0;
 		monitorPos.z = 0;
 		monitor.transform.position = monitorPos;
+		shownScores[monitor] = score;
 
 		// A null score still leaves a placed marker with no value or picture.
 		if (score == null) {
@@ -57,11 +59,12 @@ public class FriendScoreObjectSpawner : MonoBehaviour
 		
 		monitor.SetScore(score.value);
 		// Both callbacks arrive later, so the monitor may by then be disposed or reused for
-		// another score; the texture is applied only if the player and image both load.
+		// another score; the texture is applied only if the player and image both load and the
+		// monitor still shows this score.
 		PluginManager.Instance.GamePlatform.LoadPlayerData(score.playerId, (player, error) => {
 			if (player != null) {
 				player.LoadProfileImage((texture) => {
-					if (texture != null) {
+					if (texture != null && shownScores[monitor] == score) {
 						monitor.SetTexture(texture);
 					}
 				});

@@ -42,8 +42,10 @@ public class GameCamera : MonoBehaviour
 	
 	public void Awake () {
 
+		// Goes through Instance, which finds any GameCamera in the scene, not necessarily this
+		// one.
+		gameCamera = GameCamera.Instance.GetComponent<Camera>();
 		if (gameCameraAudioListener == null) {
-			// gameCamera is assigned only further down, so it is still unset at this point.
 			gameCameraAudioListener = gameCamera.GetComponent<AudioListener> ();
 		}
 		
@@ -55,9 +57,6 @@ public class GameCamera : MonoBehaviour
 		} else {
 			transitionTime = 0;
 		}
-		// Goes through Instance, which finds any GameCamera in the scene, not necessarily this
-		// one.
-		gameCamera = GameCamera.Instance.GetComponent<Camera>();
 		zooming = false;
 	}
 
@@ -137,12 +136,13 @@ public class GameCamera : MonoBehaviour
 			if (shakeValue > 0)
 			{				
 				// Shake moves the Camera's own local position, not this transform, so it does not
-				// fight the slot transition; it is left at its last offset when shaking stops.
+				// fight the slot transition; it is put back to zero when shaking stops.
 				this.gameCamera.transform.localPosition = Random.insideUnitSphere * shakeAmount;
 				// With the defaults 0.7 and 1, shaking lasts about 0.7 seconds.
 				shakeValue -= Time.deltaTime * decreaseFactor;
 			} else {
 				shakeValue = 0f;
+				this.gameCamera.transform.localPosition = Vector3.zero;
 				isShake = false;
 			}
 		}

@@ -9,6 +9,7 @@ public class ObstacleManager : MonoBehaviour
 
     private static ObstacleManager instance;
     private Dictionary<int,Obstacle> spawnedObstacles = new Dictionary<int, Obstacle>();
+    private HashSet<Obstacle> countedHarmless = new HashSet<Obstacle>();
 
     public int currentObstacle = 0;
 
@@ -61,11 +62,12 @@ public class ObstacleManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Counts per module name how many obstacles of that kind were passed without harm.
+    /// Counts per module name how many obstacles of that kind were passed without harm, each live
+    /// obstacle once.
     /// </summary>
     private void AddHarmlessObstacle(Obstacle obstacle)
     {
-        if (!obstacle.isObstacleEmpty)
+        if (!obstacle.isObstacleEmpty && countedHarmless.Add(obstacle))
         {
             ModulNames.ModulName harmlessModulName = obstacle.modulName.modulName;
             if (!GameVariables.Instance.harmlessObstacles.ContainsKey((int) harmlessModulName))
@@ -96,8 +98,7 @@ public class ObstacleManager : MonoBehaviour
                 }
             }
 
-            // Runs on every call, so an obstacle already behind the dragon is counted again each
-            // time.
+            // Runs on every call; an obstacle already counted is not counted again.
             if (spawnedObstacle.Value.GetEndPoint().transform.position.x < Dragon.Instance.transform.position.x)
             {
                 AddHarmlessObstacle(spawnedObstacle.Value);
@@ -110,8 +111,9 @@ public class ObstacleManager : MonoBehaviour
 
         if (!obstacle.isObstacleEmpty)
         {
-            // Removal counts the obstacle as harmless before forgetting it.
+            // Removal counts the obstacle as harmless, unless already counted, before forgetting it.
             AddHarmlessObstacle(obstacle);
+            countedHarmless.Remove(obstacle);
             spawnedObstacles.Remove(obstacle.obstacleNumber);
         }
 

@@ -44,6 +44,8 @@ public class PathIndicatorAlways : MonoBehaviour
     {
         if (newState == GameController.GameState.MainMenu || newState == GameController.GameState.End)
         {
+            // A pending show or recalculation must not bring the line back outside play.
+            StopAllCoroutines();
             ClearLines();
         }
         else if(oldState == GameController.GameState.MainMenu && newState == GameController.GameState.Playing)

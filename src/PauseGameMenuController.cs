@@ -26,12 +26,13 @@ public class PauseGameMenuController : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// The checks below are separate ifs, so a Paused state always ends with the button hidden and
-	/// any pending ShowAfter stopped.
+	/// The checks below are separate ifs, so a Paused, End or MainMenu state always ends with the
+	/// button hidden and any pending ShowAfter stopped; a pause lets the back button work again.
 	/// </summary>
 	void GameStateChangedHandler (GameController.GameState oldState, GameController.GameState newState) {
 		if(newState == GameController.GameState.End || newState == GameController.GameState.MainMenu)
 		{
+		   StopAllCoroutines();
 		   pauseButton.gameObject.SetActive(false);
 		}
 		// After a start from the main menu the button stays hidden for 2 seconds rather than showing at once.
@@ -46,6 +47,7 @@ public class PauseGameMenuController : MonoBehaviour {
 		if(newState == GameController.GameState.Paused)
 		{
 			StopAllCoroutines();
+			GameController.Instance.ignoreBackButton = false;
 			pauseButton.gameObject.SetActive(false);
 		}
 	}

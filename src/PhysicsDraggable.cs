@@ -73,9 +73,9 @@ public class PhysicsDraggable : MonoBehaviour
 
         if (!autoLock)
         {
-            // A tilt past 11 degrees, or a pending open, flings the object off and locks it so it
-            // cannot be dragged again.
-            if (gameObject.transform.rotation.eulerAngles.z > 11 || disabled)
+            // A tilt past 11 degrees either way, or a pending open, flings the object off and locks
+            // it so it cannot be dragged again.
+            if (Mathf.Abs(Mathf.DeltaAngle(0, gameObject.transform.rotation.eulerAngles.z)) > 11 || disabled)
             {
                 if (disabled)
                 {

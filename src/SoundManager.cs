@@ -144,16 +144,14 @@ public class SoundManager : MonoBehaviour
         source.Volume = source.OriginalVolume * volume;
         
         bool muted = false;
-        // The mute state is applied only if the layer has an entry in mutedLayers.
-        if (mutedLayers.TryGetValue(layer, out muted))
+        // The mute state is the player mute OR the force mute; a layer with neither plays.
+        mutedLayers.TryGetValue(layer, out muted);
+        bool forceMuted = false;
+        if (forceMute.TryGetValue(layer, out forceMuted))
         {
-            bool forceMuted = false;
-            if (forceMute.TryGetValue(layer, out forceMuted))
-            {
-                muted = muted || forceMuted;
-            }
-            source.Mute = muted;
+            muted = muted || forceMuted;
         }
+        source.Mute = muted;
 
         HashSet<AudioSourceObject> sources = GetSourcesInLayer(layer);
         sources.Add(source);
@@ -196,14 +194,15 @@ public class SoundManager : MonoBehaviour
 	{
         while (true)
         {
-            if (sourceArray.Length < playingSources.Values.Count)
+            int layerCount = playingSources.Values.Count;
+            if (sourceArray.Length < layerCount)
             {
-                System.Array.Resize(ref sourceArray, playingSources.Values.Count);
+                System.Array.Resize(ref sourceArray, layerCount);
             }
             // Layer sets are copied to an array because the dictionary must not be enumerated
-            // across the yields below.
+            // across the yields below; a layer added meanwhile waits for the next pass.
             playingSources.Values.CopyTo(sourceArray, 0);
-            for (int i = 0; i < playingSources.Values.Count; i++)
+            for (int i = 0; i < layerCount; i++)
             {
                 HashSet<AudioSourceObject> sources = sourceArray[i];
 

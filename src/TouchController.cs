@@ -42,7 +42,7 @@ public class TouchController : MonoBehaviour
    {
       set
       {
-         DebugIf.Log("TouchPanel mostantól nem számolja a klikkeket: " + !countClicks);
+         DebugIf.Log("TouchPanel mostantól nem számolja a klikkeket: " + !value);
          numberOfClicksSinceStart = 0;
          countClicks = value;
       }

@@ -42,6 +42,12 @@ public class UpsightController : MonoBehaviour
         UpsightManager.contentDismissedEvent += OnContentDismissed;
     }
 
+    void OnDestroy()
+    {
+        UpsightManager.contentDidDisplayEvent -= OnContentDisplayed;
+        UpsightManager.contentDismissedEvent -= OnContentDismissed;
+    }
+
     private void OnContentDisplayed(string obj)
     {
 		BlockPanelController.Instance.ShowBlockPanel();

@@ -30,6 +30,9 @@ public class DragTests
         Engine.Step();
         Assert.Equal(new Vector3(2, 1, 0), touch.transform.position);
 
+        box.transform.rotation = Quaternion.Euler(0, 0, -2);
+        Engine.Step();
+        Assert.False(box.AutoLock);
         box.transform.rotation = Quaternion.Euler(0, 0, 20);
         Engine.Step();
         Assert.True(box.AutoLock);
@@ -53,6 +56,9 @@ public class DragTests
         body.SendMessage("OnDragBegin", touch);
 
         Assert.Same(body.rigidbody, touch.GetComponent<SpringJoint>().connectedBody);
+        body.SendMessage("OnDragEnd");
+        Engine.Step();
+        Assert.True(touch.GetComponent<SpringJoint>() == null);
     }
 
     [Fact]

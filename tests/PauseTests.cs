@@ -40,6 +40,12 @@ public class PauseTests
         Assert.Equal(GameController.GameState.MainMenu, Play.Game.State);
         Assert.False(EffectsMuted());
         Assert.Empty(Play.Errors());
+
+        // A run that ends before the button's first two seconds keeps it hidden on the end screen.
+        Play.Do("tap StartGameButton");
+        Play.Die();
+        Play.Do("wait 3");
+        Assert.DoesNotContain("PauseAndPlayButton", Host.Tappable());
     }
 
     [Fact]
@@ -49,6 +55,9 @@ public class PauseTests
         Play.Do("focus off");
         Play.Do("focus on");
         Assert.Equal(GameController.GameState.Paused, Play.Game.State);
+        // Paused within the first two seconds, the back key still resumes.
+        Play.Do("key escape");
+        Assert.Equal(GameController.GameState.Playing, Play.Game.State);
     }
 
     [Fact]

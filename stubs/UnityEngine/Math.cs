@@ -277,6 +277,13 @@ namespace UnityEngine
         public static float Sin(float f) { return (float)Math.Sin(f); }
         public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
         public static float Clamp01(float value) { return Clamp(value, 0, 1); }
+        public static float Max(float a, float b) { return a > b ? a : b; }
+        /// <summary>The shortest signed turn from current to target, -180 to 180.</summary>
+        public static float DeltaAngle(float current, float target)
+        {
+            float delta = ((target - current) % 360 + 360) % 360;
+            return delta > 180 ? delta - 360 : delta;
+        }
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 
         public static float InverseLerp(float a, float b, float value)
