@@ -194,7 +194,7 @@ public class DefaultObstacle : Obstacle
     {
         uint state = numberOfClicks % 4;
         BoxObstacleState result = defaultState;
-        for (int i = 0; i < (uint) state; i++)
+        for (int i = 0; i < state; i++)
         {
             result = AdvanceState(result);
         }

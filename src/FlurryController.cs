@@ -34,7 +34,7 @@ public class FlurryController : MonoBehaviour
         UploadData(Plugins.GameEvents.FastestSpeedReachedInONeRun, "highest speed", System.Convert.ToString(GameVariables.Instance.highestSpeed));
         UploadData(Plugins.GameEvents.TimeUntilDeathInOneRun, "eplased time", System.Convert.ToString(GameVariables.Instance.eplasedTime));
         UploadData(Plugins.GameEvents.RobotType, "robot type", System.Convert.ToString(GameVariables.Instance.robotType));
-        UploadData(Plugins.GameEvents.ObstacleThatKilledTheRobot, "kill obstacle name", System.Convert.ToString(GameVariables.Instance.KillModul.ToString()));
+        UploadData(Plugins.GameEvents.ObstacleThatKilledTheRobot, "kill obstacle name", GameVariables.Instance.KillModul.ToString());
 		
 		UploadHarmlessObstaclesNameAndNumber();
     }

@@ -166,24 +166,24 @@ public class GoogleMicrotransactions : Microtransactions
 
 	private void OnPurchaseSucceeded(GooglePurchase purchase)
 	{
-		DebugIf.Log("OnPurchaseSucceeded: " + ((GooglePurchase)purchase).ToString());
+		DebugIf.Log("OnPurchaseSucceeded: " + purchase.ToString());
 		Action<BuyProductResult> call;
-		if (buyResults.TryGetValue(((GooglePurchase)purchase).productId, out call))
+		if (buyResults.TryGetValue(purchase.productId, out call))
 		{
-			if (((GooglePurchase)purchase).purchaseState != GooglePurchase.GooglePurchaseState.Canceled)
+			if (purchase.purchaseState != GooglePurchase.GooglePurchaseState.Canceled)
 			{
 				call(new BuyProductResult(true, null));
 			}
 			else
 			{
-				call(new BuyProductResult(false, ((GooglePurchase)purchase).purchaseState.ToString()));
+				call(new BuyProductResult(false, purchase.purchaseState.ToString()));
 			}
 			
-			buyResults.Remove(((GooglePurchase)purchase).productId);
+			buyResults.Remove(purchase.productId);
 		}
 		else
 		{
-			DebugIf.LogWarning("Nincs a dictionaryben az id: " + ((GooglePurchase)purchase).productId);
+			DebugIf.LogWarning("Nincs a dictionaryben az id: " + purchase.productId);
 			foreach(string s in buyResults.Keys)
 			{
 				DebugIf.Log("    " + s);
@@ -219,20 +219,20 @@ public class GoogleMicrotransactions : Microtransactions
 
 	private void OnConsumePurchaseSucceeded(GooglePurchase purchase)
 	{
-		DebugIf.Log("OnConsumePurchaseSucceeded: " + ((GooglePurchase)purchase).ToString());
+		DebugIf.Log("OnConsumePurchaseSucceeded: " + purchase.ToString());
 		Action<BuyProductResult> call;
-		if (consumeResults.TryGetValue(((GooglePurchase)purchase).productId, out call))
+		if (consumeResults.TryGetValue(purchase.productId, out call))
 		{
-			if (((GooglePurchase)purchase).purchaseState != GooglePurchase.GooglePurchaseState.Canceled)
+			if (purchase.purchaseState != GooglePurchase.GooglePurchaseState.Canceled)
 			{
 				call(new BuyProductResult(true, null));
 			}
 			else
 			{
-				call(new BuyProductResult(false, ((GooglePurchase)purchase).purchaseState.ToString()));
+				call(new BuyProductResult(false, purchase.purchaseState.ToString()));
 			}
 
-			consumeResults.Remove(((GooglePurchase)purchase).productId);
+			consumeResults.Remove(purchase.productId);
 		}
 	}
 
