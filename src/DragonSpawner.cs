@@ -145,9 +145,9 @@ public class DragonSpawner : MonoBehaviour {
 	/// Spawn the new dragon into this.transform.position
 	public Dragon SpawnDragon() {
 		// Places the dragon initialHeight above the spawner, 5 units with the default.
-		Vector3 randomHeight = new Vector3(0, initialHeight, 0);
+		Vector3 heightOffset = new Vector3(0, initialHeight, 0);
 
-		Dragon obj = Instantiate(dragonPrefabs[dragonType].prefab, transform.position + randomHeight, Quaternion.identity) as Dragon;
+		Dragon obj = Instantiate(dragonPrefabs[dragonType].prefab, transform.position + heightOffset, Quaternion.identity) as Dragon;
 		obj.transform.parent = transform;
 		obj.DragonType = dragonType;
 		robots.Add(obj);

@@ -247,8 +247,8 @@ public class VerticalLaserObstacle : DefaultObstacle
     /// </summary>
     private void Teleport(Vector3 target, ref GameObject movingObject)
     {
-        Vector3 nowPositionLaserOne = movingObject.gameObject.transform.localPosition;
-        movingObject.gameObject.transform.localPosition = new Vector3(target.x, nowPositionLaserOne.y, nowPositionLaserOne.z);
+        Vector3 nowPosition = movingObject.gameObject.transform.localPosition;
+        movingObject.gameObject.transform.localPosition = new Vector3(target.x, nowPosition.y, nowPosition.z);
     }
 
     private void SwapIndex()
